@@ -1,0 +1,45 @@
+using LibraryCore;
+using LibraryCore.Core;
+using System;
+using Wrapper.Core;
+
+namespace Wrapper.Core
+{
+    namespace Content
+    {
+        public class SiT5146Content : ContentWithDeviceAddressAndSpecialFeatures
+        {
+            private static IBehaviour _instance;
+
+            private SiT5146Content()
+                : base()
+            {
+                int tempStart = 1;
+                int tempEnd = 60;
+
+                Family = "SiT5146";
+                Min = tempStart;
+                Max = tempEnd;
+                LenghtAfterDot = 6;
+                Initialize();
+            }
+            protected override String GenerateFpPartnumber()
+            {
+            string partnumber = Family + "A" + SelectedTemperatureRange.Key + "-" + SelectedPackageSize.Key + SelectedFrequencyStability.Key + SelectedDeviceAddress.Key + "XXXX000.FP0000";
+                return partnumber;
+            }
+
+            public static IBehaviour GetObjectInstance()
+            {
+
+                if (_instance == null)
+                {
+
+                    _instance = new SiT5146Content();
+                }
+                return _instance;
+            }
+        }
+       
+        }
+}

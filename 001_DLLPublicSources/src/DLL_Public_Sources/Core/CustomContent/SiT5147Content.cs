@@ -1,0 +1,46 @@
+using System;
+using Wrapper.ParametersOptions;
+using Wrapper.Helpers;
+using Wrapper.Core;
+using LibraryCore;
+using LibraryCore.Core;
+using LibraryCore.Models;
+
+namespace Wrapper.Core
+{
+    namespace Content
+    {
+        public class SiT5147Content : ContentWithDeviceAddressAndSpecialFeatures
+        {
+            private static IBehaviour _instance;
+
+            private SiT5147Content()
+                : base()
+            {
+                int tempStart = 220;
+
+                Family = "SiT5147";
+                Min = Convert.ToDecimal(60.000001);
+                Max = tempStart;
+                LenghtAfterDot = 6;
+                Initialize();
+            }
+            protected override String GenerateFpPartnumber()
+            {
+            string partnumber = Family + "A" + SelectedTemperatureRange.Key + "-" + SelectedPackageSize.Key + SelectedFrequencyStability.Key + SelectedDeviceAddress.Key + "XXXX000.FP0000";
+                return partnumber;
+            }
+
+            public static IBehaviour GetObjectInstance()
+            {
+
+                if (_instance == null)
+                {
+
+                    _instance = new SiT5147Content();
+                }
+                return _instance;
+            }
+        }
+    }
+}

@@ -1,0 +1,563 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Wrapper.Helpers
+{
+    public class M_PNDeviceOptions
+    {
+        public string id;
+        public string Frequency;
+        public string ProgramParameters;
+        public string ChipRevision;
+
+        public List<string> VoltageList;
+        public List<string> SpreadOptionList;
+        public List<string> VCMOList;
+        public List<string> FeaturePinList;
+        public List<string> DriveTypeList;
+        public List<string> DriveStrengthList;
+        public List<string> TemperatureRangeList;
+        public List<string> FrequencyStabilityList;
+        public List<string> PackageSizeList;
+        public List<string> DeviceAddressList;
+        public List<string> SpecialFeatureList;
+
+        public M_PNDeviceOptions()
+        {
+            this.id = "";
+        }
+    }
+}
+
+namespace _19972f7bb435e453c7e29f940973933ddc6d1a37.DefinitionNamespace
+{
+    public class Definitions
+    {
+        private static string Version;
+        private static string Subversion;
+        private static string VersionFW;
+        private static string TargetCalibrateFrequency;
+
+        private static string TMState;
+        private static LibraryCore.ExclusionType AllowingExclusion;
+
+        public static void SetValues(string version, string subversion, string versionFW, string targetCalibrateFrequency, int isAllow, string _TMState)
+        {
+            Version = version;
+            Subversion = subversion;
+            VersionFW = versionFW;
+            TargetCalibrateFrequency = targetCalibrateFrequency;
+            TMState = _TMState;
+            
+            AllowingExclusion = LibraryCore.ExclusionTypeConverter.FromIntToExclusionType(isAllow);
+        }
+
+    }
+}
+
+namespace Wrapper.Helpers
+{
+    public class BufferPropertyNames
+    {
+        public BufferPropertyNames() { }
+        public static String FrequencyStability = "FrequencyStabilityList";
+        public static String TemperatureRange = "TemperatureRangeList";
+        public static String Voltage = "VoltageList";
+        public static String PackageSize = "PackageSizeList";
+        public static String FeaturePin = "FeaturePinList";
+        public static String VCMO = "VCMOList";
+        public static String SpecialFeature = "SpecialFeatureList";
+        public static String DeviceAddress = "DeviceAddressList";
+        public static String DriveStrength = "DriveStrengthList";
+        public static String DriveType = "DriveTypeList";
+    }
+}
+
+namespace Wrapper.Helpers
+{
+    public class CommonHelper
+    {
+        public static string GetProgramParametersString(System.Collections.Generic.List<M_PNDeviceOptions> buffer, string id)
+        {
+            string result = null;
+            result = "";
+            for (int i = 0; i < buffer.Count; i++)
+            {
+                if (buffer[i].id.Equals(id))
+                {
+                    result = buffer[i].ProgramParameters;
+                    break;
+                }
+            }
+            return result;
+        }
+
+        
+    }
+}
+
+namespace Wrapper.Core
+{
+    public class ParseWorker
+    {
+        public enum ParameterName
+        {
+            PartFamily,
+            RevisionLetter,
+            PartNumber,
+            TimingGrade,
+            DriveStrength,
+            TemperatureRange,
+            PackageSize,
+            PartNumberLength,
+            FrequencyStability,
+            SupplyVoltage,
+            Frequency,
+            FeaturePin,
+            VCMO,
+            DividerBeforeFrequency,
+            SpecialFeature,
+            DriveType,
+            DeviceAddress
+        }
+
+        private static Dictionary<ParameterName, string> Parse_VCXO(string partnumber)
+        {
+            Dictionary<ParameterName, string> result = null;
+            result = new Dictionary<ParameterName, string>();
+            result.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
+            result.Add(ParameterName.RevisionLetter, "A");
+            result.Add(ParameterName.TemperatureRange, partnumber.Substring(8, 1));
+            result.Add(ParameterName.DriveStrength, partnumber.Substring(9, 1));
+            result.Add(ParameterName.PackageSize, partnumber.Substring(10, 1));
+            result.Add(ParameterName.FrequencyStability, partnumber.Substring(11, 1));
+            result.Add(ParameterName.SupplyVoltage, partnumber.Substring(13, 2));
+            result.Add(ParameterName.FeaturePin, partnumber.Substring(15, 1));
+            result.Add(ParameterName.VCMO, partnumber.Substring(16, 1));
+            result.Add(ParameterName.DividerBeforeFrequency, partnumber.Substring(17, 1));
+            result.Add(ParameterName.Frequency, partnumber.Substring(18));
+            return result;
+        }
+
+        private static System.Collections.Generic.Dictionary<ParameterName, string> Parse_TCXO(string partnumber)
+        {
+            System.Collections.Generic.Dictionary<ParameterName, string> result = null;
+            result = new System.Collections.Generic.Dictionary<ParameterName, string>();
+            result.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
+            result.Add(ParameterName.RevisionLetter, "A");
+            result.Add(ParameterName.TemperatureRange, partnumber.Substring(8, 1));
+            result.Add(ParameterName.DriveType, partnumber.Substring(9, 1));
+            result.Add(ParameterName.PackageSize, partnumber.Substring(10, 1));
+            result.Add(ParameterName.FrequencyStability, partnumber.Substring(11, 1));
+            result.Add(ParameterName.DeviceAddress, partnumber.Substring(12, 1));
+            result.Add(ParameterName.SupplyVoltage, partnumber.Substring(13, 2));
+            result.Add(ParameterName.FeaturePin, partnumber.Substring(15, 1));
+            result.Add(ParameterName.VCMO, partnumber.Substring(16, 1));
+            result.Add(ParameterName.DividerBeforeFrequency, partnumber.Substring(17, 1));
+            result.Add(ParameterName.Frequency, partnumber.Substring(18));
+            return result;
+        }
+
+        private static System.Collections.Generic.Dictionary<ParameterName, string> Parse_TCXO_WithSpecial(string partnumber)
+        {
+            System.Collections.Generic.Dictionary<ParameterName, string> result = null;
+            result = new System.Collections.Generic.Dictionary<ParameterName, string>();
+            result.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
+            result.Add(ParameterName.RevisionLetter, "A");
+            result.Add(ParameterName.TemperatureRange, partnumber.Substring(8, 1));
+            result.Add(ParameterName.DriveType, partnumber.Substring(9, 1));
+            result.Add(ParameterName.PackageSize, partnumber.Substring(10, 1));
+            result.Add(ParameterName.FrequencyStability, partnumber.Substring(11, 1));
+            result.Add(ParameterName.DeviceAddress, partnumber.Substring(12, 1));
+            result.Add(ParameterName.SupplyVoltage, partnumber.Substring(13, 2));
+            result.Add(ParameterName.FeaturePin, partnumber.Substring(15, 1));
+            result.Add(ParameterName.VCMO, partnumber.Substring(16, 1));
+            result.Add(ParameterName.SpecialFeature, partnumber.Substring(17, 1));
+            result.Add(ParameterName.Frequency, partnumber.Substring(18));
+            return result;
+        }
+
+        private static System.Collections.Generic.Dictionary<ParameterName, string> Parse_STOE(string partnumber)
+        {
+            Dictionary<ParameterName, string> result = null;
+            result = new Dictionary<ParameterName, string>();
+            result.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
+            result.Add(ParameterName.RevisionLetter, "A");
+            result.Add(ParameterName.TemperatureRange, partnumber.Substring(8, 1));
+            result.Add(ParameterName.DriveStrength, partnumber.Substring(9, 1));
+            result.Add(ParameterName.PackageSize, partnumber.Substring(10, 1));
+            result.Add(ParameterName.FrequencyStability, partnumber.Substring(11, 1));
+            result.Add(ParameterName.SupplyVoltage, partnumber.Substring(13, 2));
+            result.Add(ParameterName.FeaturePin, partnumber.Substring(15, 1));
+            result.Add(ParameterName.DividerBeforeFrequency, partnumber.Substring(16, 1));
+            result.Add(ParameterName.Frequency, partnumber.Substring(17));
+            return result;
+        }
+
+        private static System.Collections.Generic.Dictionary<ParameterName, string> Parse_DCXO(string partnumber)
+        {
+            System.Collections.Generic.Dictionary<ParameterName, string> result = null;
+            result = new System.Collections.Generic.Dictionary<ParameterName, string>();
+            result.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
+            result.Add(ParameterName.RevisionLetter, "A");
+            result.Add(ParameterName.TemperatureRange, partnumber.Substring(8, 1));
+            result.Add(ParameterName.DriveStrength, partnumber.Substring(9, 1));
+            result.Add(ParameterName.PackageSize, partnumber.Substring(10, 1));
+            result.Add(ParameterName.FrequencyStability, partnumber.Substring(11, 1));
+            result.Add(ParameterName.DeviceAddress, partnumber.Substring(12, 1));
+            result.Add(ParameterName.SupplyVoltage, partnumber.Substring(13, 2));
+            result.Add(ParameterName.FeaturePin, partnumber.Substring(15, 1));
+            result.Add(ParameterName.VCMO, partnumber.Substring(16, 1));
+            result.Add(ParameterName.DividerBeforeFrequency, partnumber.Substring(17, 1));
+            result.Add(ParameterName.Frequency, partnumber.Substring(18));
+            return result;
+        }
+
+        public static Dictionary<ParameterName, string> ParsePartnumber(String partnumber)
+        {
+            string partfamily = null;
+            partfamily = partnumber.Substring(0, 7);
+            if (partfamily == "SiT5155" || partfamily == "SiT5156" || partfamily == "SiT5157" || partfamily == "SiT5356" || partfamily == "SiT5357" || partfamily == "SiT5358" || partfamily == "SiT5359")
+
+            {
+                return Parse_TCXO(partnumber);
+            }
+            else
+            {
+                if (partfamily == "SiT5146" || partfamily == "SiT5147" || partfamily == "SiT5346" || partfamily == "SiT5347" || partfamily == "SiT5348" || partfamily == "SiT5349")
+
+                {
+                    return Parse_TCXO_WithSpecial(partnumber);
+                }
+            }
+            return null;
+        }
+    }
+}
+
+namespace Wrapper.Core
+{
+    public class ParameterConverter
+    {
+        public static List<LibraryCore.Models.M_DeviceOption> TemperatureRange_List;
+        public static List<LibraryCore.Models.M_DeviceOption> DriveType_List;
+        public static List<LibraryCore.Models.M_DeviceOption> FrequencyStability_List;
+        public static List<LibraryCore.Models.M_DeviceOption> PackageSize_List;
+        public static List<LibraryCore.Models.M_DeviceOption> FeaturePin_List;
+        public static List<LibraryCore.Models.M_DeviceOption> VCMO_List;
+        public static List<LibraryCore.Models.M_DeviceOption> SpecialFeature_List;
+        public static List<LibraryCore.Models.M_DeviceOption> SupplyVoltage_List;
+        public static List<LibraryCore.Models.M_DeviceOption> DeviceAddress_List;
+        public static Exception TemperatureRange_Exception = new Exception("No such Temperature Range");
+        public static Exception FrequencyStability_Exception = new Exception("No such Frequency Stability");
+        public static Exception PackageSize_Exception = new Exception("No such Package Size");
+        public static Exception FeaturePin_Exception = new Exception("No such Feature Pin");
+        public static Exception VCMO_Exception = new Exception("No such VCMO");
+        public static Exception SupplyVoltage_Exception = new Exception("No such Supply Voltage");
+        public static Exception DriveStrength_Exception = new Exception("No such Drive Strength");
+        public static Exception DeviceAddress_Exception = new Exception("No such Device Address");
+        public static Exception SpecialFeature_Exception = new Exception("No such Special Feature");
+
+        public static List<LibraryCore.Models.M_DeviceOption> ConvertParameter(List<LibraryCore.Models.M_DeviceOption> parametersList, List<string> keys, Exception notfoundException)
+        {
+            List<LibraryCore.Models.M_DeviceOption> result = null;
+            result = new List<LibraryCore.Models.M_DeviceOption>();
+            for (int i = 0; i < keys.Count; i++)
+            {
+                result.Add(ConvertParameter(parametersList, keys[i], notfoundException));
+            }
+            return result;
+        }
+
+        public static LibraryCore.Models.M_DeviceOption ConvertParameter(List<LibraryCore.Models.M_DeviceOption> parametersList, string key, Exception notfoundException)
+        {
+            int i = 0;
+            for (i = 0; i < parametersList.Count; i++)
+            {
+                if (string.Compare(key, parametersList[i].Key) == 0)
+                {
+                    return parametersList[i];
+                }
+            }
+            throw notfoundException;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> ConvertTemperatureRange(List<string> keys)
+        {
+            List<LibraryCore.Models.M_DeviceOption> result = ConvertParameter(Get_TemperatureRange_List(), keys, TemperatureRange_Exception);
+            return result;
+        }
+
+        public static LibraryCore.Models.M_DeviceOption ConvertTemperatureRange(string key)
+        {
+            LibraryCore.Models.M_DeviceOption result = ConvertParameter(Get_TemperatureRange_List(), key, TemperatureRange_Exception);
+            return result;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> Get_TemperatureRange_List()
+        {
+            if (TemperatureRange_List == null)
+            {
+                TemperatureRange_List = new List<LibraryCore.Models.M_DeviceOption>();
+                TemperatureRange_List.Add(new LibraryCore.Models.M_DeviceOption("C", "-20 to 70"));
+                TemperatureRange_List.Add(new LibraryCore.Models.M_DeviceOption("I", "-40 to 85"));
+                TemperatureRange_List.Add(new LibraryCore.Models.M_DeviceOption("E", "-40 to 105"));
+                TemperatureRange_List.Add(new LibraryCore.Models.M_DeviceOption("N", "0 to 70"));
+            }
+            return TemperatureRange_List;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> ConvertDriveType(List<string> keys)
+        {
+            List<LibraryCore.Models.M_DeviceOption> result = ConvertParameter(Get_DriveType_List(), keys, DriveStrength_Exception);
+            return result;
+        }
+
+        public static LibraryCore.Models.M_DeviceOption ConvertDriveType(string key)
+        {
+            LibraryCore.Models.M_DeviceOption result = ConvertParameter(Get_DriveType_List(), key, DriveStrength_Exception);
+            return result;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> Get_DriveType_List()
+        {
+            if (DriveType_List == null)
+            {
+                DriveType_List = new List<LibraryCore.Models.M_DeviceOption>();
+                DriveType_List.Add(new LibraryCore.Models.M_DeviceOption("-", "LVCMOS"));
+                DriveType_List.Add(new LibraryCore.Models.M_DeviceOption("C", "Clipped Sinewave"));
+            }
+            return DriveType_List;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> ConvertFrequencyStability(List<string> keys)
+        {
+            List<LibraryCore.Models.M_DeviceOption> result = ConvertParameter(Get_FrequencyStability_List(), keys, FrequencyStability_Exception);
+            return result;
+        }
+
+        public static LibraryCore.Models.M_DeviceOption ConvertFrequencyStability(string key)
+        {
+            LibraryCore.Models.M_DeviceOption result = ConvertParameter(Get_FrequencyStability_List(), key, FrequencyStability_Exception);
+            return result;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> Get_FrequencyStability_List()
+        {
+            if (FrequencyStability_List == null)
+            {
+                FrequencyStability_List = new List<LibraryCore.Models.M_DeviceOption>();
+                FrequencyStability_List.Add(new LibraryCore.Models.M_DeviceOption("Q", "±0.1PPM"));
+                FrequencyStability_List.Add(new LibraryCore.Models.M_DeviceOption("P", "±0.2PPM"));
+                FrequencyStability_List.Add(new LibraryCore.Models.M_DeviceOption("N", "±0.25PPM"));
+                FrequencyStability_List.Add(new LibraryCore.Models.M_DeviceOption("K", "±0.5PPM"));
+                FrequencyStability_List.Add(new LibraryCore.Models.M_DeviceOption("A", "±1PPM"));
+                FrequencyStability_List.Add(new LibraryCore.Models.M_DeviceOption("B", "±1.5PPM"));
+                FrequencyStability_List.Add(new LibraryCore.Models.M_DeviceOption("D", "±2.5PPM"));
+                FrequencyStability_List.Add(new LibraryCore.Models.M_DeviceOption("R", "±50 ppb from 0 °C to 70 °C, and ±100 ppb outside this range"));
+            }
+            return FrequencyStability_List;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> ConvertPackageSize(List<string> keys)
+        {
+            List<LibraryCore.Models.M_DeviceOption> result = ConvertParameter(Get_PackageSize_List(), keys, PackageSize_Exception);
+            return result;
+        }
+
+        public static LibraryCore.Models.M_DeviceOption ConvertPackageSize(string key)
+        {
+            LibraryCore.Models.M_DeviceOption result = ConvertParameter(Get_PackageSize_List(), key, PackageSize_Exception);
+            return result;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> Get_PackageSize_List()
+        {
+            if (PackageSize_List == null)
+            {
+                PackageSize_List = new List<LibraryCore.Models.M_DeviceOption>();
+                PackageSize_List.Add(new LibraryCore.Models.M_DeviceOption("F", "10-pin,5.0x3.2mm"));
+                PackageSize_List.Add(new LibraryCore.Models.M_DeviceOption("8", "4-pin,7.0x5.0mm"));
+                PackageSize_List.Add(new LibraryCore.Models.M_DeviceOption("D", "6-pin,7.0x5.0mm"));
+                PackageSize_List.Add(new LibraryCore.Models.M_DeviceOption("N", "10-pin,7.0x5.0mm"));
+                PackageSize_List.Add(new LibraryCore.Models.M_DeviceOption("I", "4-pin,9.0x7.0mm"));
+                PackageSize_List.Add(new LibraryCore.Models.M_DeviceOption("M", "6-pin,14.0x9.0mm"));
+            }
+            return PackageSize_List;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> ConvertFeaturePin(List<string> keys)
+        {
+            List<LibraryCore.Models.M_DeviceOption> result = ConvertParameter(Get_FeaturePin_List(), keys, FeaturePin_Exception);
+            return result;
+        }
+
+        public static LibraryCore.Models.M_DeviceOption ConvertFeaturePin(string key)
+        {
+            LibraryCore.Models.M_DeviceOption result = ConvertParameter(Get_FeaturePin_List(), key, FeaturePin_Exception);
+            return result;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> Get_FeaturePin_List()
+        {
+            if (FeaturePin_List == null)
+            {
+                FeaturePin_List = new List<LibraryCore.Models.M_DeviceOption>();
+                FeaturePin_List.Add(new LibraryCore.Models.M_DeviceOption("V", "VCTCXO VC"));
+                FeaturePin_List.Add(new LibraryCore.Models.M_DeviceOption("E", "TCXO OE"));
+                FeaturePin_List.Add(new LibraryCore.Models.M_DeviceOption("N", "TCXO NC"));
+                FeaturePin_List.Add(new LibraryCore.Models.M_DeviceOption("I", "DCTCXO HW OE"));
+                FeaturePin_List.Add(new LibraryCore.Models.M_DeviceOption("J", "DCTCXO SW OE"));
+            }
+            return FeaturePin_List;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> ConvertVCMO(List<string> keys)
+        {
+            List<LibraryCore.Models.M_DeviceOption> result = ConvertParameter(Get_VCMO_List(), keys, VCMO_Exception);
+            return result;
+        }
+
+        public static LibraryCore.Models.M_DeviceOption ConvertVCMO(string key)
+        {
+            LibraryCore.Models.M_DeviceOption result = ConvertParameter(Get_VCMO_List(), key, VCMO_Exception);
+            return result;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> Get_VCMO_List()
+        {
+            if (VCMO_List == null)
+            {
+                VCMO_List = new List<LibraryCore.Models.M_DeviceOption>();
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("0", "Fixed Frequency"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("T", "±6.25PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("R", "±10PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("Q", "±12.5PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("M", "±25PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("B", "±50PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("C", "±80PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("E", "±100PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("F", "±125PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("G", "±150PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("H", "±200PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("X", "±400PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("L", "±600PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("Y", "±800PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("S", "±1200PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("Z", "±1600PPM"));
+                VCMO_List.Add(new LibraryCore.Models.M_DeviceOption("U", "±3200PPM"));
+            }
+            return VCMO_List;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> ConvertSpecialFeature(List<string> keys)
+        {
+            List<LibraryCore.Models.M_DeviceOption> result = ConvertParameter(Get_SpecialFeature_List(), keys, SpecialFeature_Exception);
+            return result;
+        }
+
+        public static LibraryCore.Models.M_DeviceOption ConvertSpecialFeature(string key)
+        {
+            LibraryCore.Models.M_DeviceOption result = ConvertParameter(Get_SpecialFeature_List(), key, SpecialFeature_Exception);
+            return result;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> Get_SpecialFeature_List()
+        {
+            if (SpecialFeature_List == null)
+            {
+                SpecialFeature_List = new List<LibraryCore.Models.M_DeviceOption>();
+                SpecialFeature_List.Add(new LibraryCore.Models.M_DeviceOption("A", "Low g-Sensitivity, 0.1 ppb/g"));
+                SpecialFeature_List.Add(new LibraryCore.Models.M_DeviceOption("B", "Ultra-low g-Sensitivity, 0.009 ppb/g"));
+            }
+            return SpecialFeature_List;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> ConvertSupplyVoltage(List<string> keys)
+        {
+            List<LibraryCore.Models.M_DeviceOption> result = ConvertParameter(Get_SupplyVoltage_List(), keys, SupplyVoltage_Exception);
+            return result;
+        }
+
+        public static LibraryCore.Models.M_DeviceOption ConvertSupplyVoltage(string key)
+        {
+            LibraryCore.Models.M_DeviceOption result = ConvertParameter(Get_SupplyVoltage_List(), key, SupplyVoltage_Exception);
+            return result;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> Get_SupplyVoltage_List()
+        {
+            if (SupplyVoltage_List == null)
+            {
+                SupplyVoltage_List = new List<LibraryCore.Models.M_DeviceOption>();
+                SupplyVoltage_List.Add(new LibraryCore.Models.M_DeviceOption("33", "3.3V"));
+                SupplyVoltage_List.Add(new LibraryCore.Models.M_DeviceOption("30", "3.0V"));
+                SupplyVoltage_List.Add(new LibraryCore.Models.M_DeviceOption("28", "2.8V"));
+                SupplyVoltage_List.Add(new LibraryCore.Models.M_DeviceOption("25", "2.5V"));
+            }
+            return SupplyVoltage_List;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> ConvertDeviceAddress(List<string> keys)
+        {
+            List<LibraryCore.Models.M_DeviceOption> result = ConvertParameter(Get_DeviceAddress_List(), keys, DeviceAddress_Exception);
+            return result;
+        }
+
+        public static LibraryCore.Models.M_DeviceOption ConvertDeviceAddress(string key)
+        {
+            LibraryCore.Models.M_DeviceOption result = ConvertParameter(Get_DeviceAddress_List(), key, DeviceAddress_Exception);
+            return result;
+        }
+
+        public static List<LibraryCore.Models.M_DeviceOption> Get_DeviceAddress_List()
+        {
+            if (DeviceAddress_List == null)
+            {
+                DeviceAddress_List = new List<LibraryCore.Models.M_DeviceOption>();
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("-", "-"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("0", "0"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("1", "1"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("2", "2"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("3", "3"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("4", "4"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("5", "5"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("6", "6"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("7", "7"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("8", "8"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("9", "9"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("A", "A"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("B", "B"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("C", "C"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("D", "D"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("E", "E"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("F", "F"));
+                DeviceAddress_List.Add(new LibraryCore.Models.M_DeviceOption("G", "G"));
+            }
+            return DeviceAddress_List;
+        }
+
+        public static LibraryCore.Models.M_DeviceOption ConvertDriveStrength(List<LibraryCore.Models.M_DeviceOption> dsValues, string value)
+        {
+            LibraryCore.Models.M_DeviceOption result = null;
+            bool found = false;
+            for (int i = 0; i < dsValues.Count; i++)
+            {
+                if (dsValues[i].Key.Equals(value))
+                {
+                    found = true;
+                    result = dsValues[i];
+                    break;
+                }
+            }
+            if (!found)
+            {
+                throw DriveStrength_Exception;
+            }
+            return result;
+        }
+
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace Wrapper.Helpers
+{
+    public class CommonHelper
+    {
+        public static string GetProgramParametersString(List<M_PNDeviceOptions> buffer, string id)
+        {
+            string result = null;
+            result = "";
+
+            for (int i = 0; i < buffer.Count; ++i)
+            {
+                if (buffer[i].id.Equals(id))
+                { result = buffer[i].ProgramParameters; break; }
+            }
+               
+            
+            return result;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using LibraryCore;
+using System;
+using System.Windows.Forms;
+
+namespace _0715ca566e9af26534cbd68afb86da9072f53924.DefinitionNamespace
+{
+    public class Definitions
+    {
+        static string Version;
+
+        static string Subversion;
+
+        static string VersionFW;
+
+        static string TargetCalibrateFrequency;
+
+        static string TMState;
+
+        static ExclusionType AllowingExclusion;
+
+
+        public static void SetValues(string version, string subversion, string versionFW, string targetCalibrateFrequency, int isAllow, string _TMState)
+        {
+            Definitions.Version = version;
+            Definitions.Subversion = subversion;
+            Definitions.VersionFW = versionFW;
+            Definitions.TargetCalibrateFrequency = targetCalibrateFrequency;
+            Definitions.TMState = _TMState;
+            Definitions.AllowingExclusion = ExclusionTypeConverter.FromIntToExclusionType(isAllow);
+        }
+    }
+
+}

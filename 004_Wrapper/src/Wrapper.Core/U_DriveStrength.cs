@@ -1,0 +1,6 @@
+using System.Runtime.InteropServices;
+
+[StructLayout(LayoutKind.Sequential, Size = 112)]
+public struct U_DriveStrength
+{
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Windows;
+using LibraryCore;
+using LibraryCore.Core;
+using LibraryCore.Models;
+using Wrapper.Core;
+
+namespace _0715ca566e9af26534cbd68afb86da9072f53924.Wrapper.Content
+{
+        public class SiT9347Content : ContentWithSignalType_PinAndSpecialFeatures
+        {
+            private static IBehaviour _instance;
+
+            private SiT9347Content()
+            {
+                int Sit9347_Max = 725;
+                Family = "SiT9347";
+                this.Min = Convert.ToDecimal((double)220.000001);
+                this.Max = (Decimal)Sit9347_Max;
+                LenghtAfterDot = 6;// значение после запятой
+                this.Initialize();
+            }
+
+            protected override string GenerateFpPartnumber()
+            {
+                string result;
+                if (this.SelectedFrequencyStability.Key.Equals("F"))
+                {
+                    result = string.Empty;
+                }
+                else
+                {
+                    result = this.Family + "AI-" + this.SelectedSignallingType.Key + this.SelectedPackageSize.Key + "1" + "-" + 
+                        @"XXX000" + @".FP000";
+                }
+                return result;
+            }
+
+            public new static IBehaviour GetObjectInstance()
+            {
+                if (_instance == null)
+                {
+                    _instance = new SiT9347Content();
+                }
+                return _instance;
+            }
+
+        }
+    }

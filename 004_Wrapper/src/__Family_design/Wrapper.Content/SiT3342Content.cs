@@ -1,0 +1,56 @@
+using LibraryCore.Core;
+using Wrapper.Core;
+using LibraryCore;
+
+namespace _0715ca566e9af26534cbd68afb86da9072f53924.Wrapper.Content
+{
+    public class SiT3342Content : ContentVCXOWithSpecialFeatures
+    {
+        private SiT3342Content()
+        {
+            decimal stockFrequency_Min = 1, stockFrequency_Max = 220;
+
+            this.Family = "SiT3342";
+
+            this.Min = stockFrequency_Min;
+            this.Max = stockFrequency_Max;
+
+            this.LenghtAfterDot = 6;
+
+            this.Initialize();
+        }
+
+        #region Properties
+
+        private static IBehaviour _instance;
+
+        #endregion
+
+        #region Methods
+
+        protected override string GenerateFpPartnumber()
+        {
+            string qwr = Family + "AI-" + this.SelectedSignallingType.Key + this.SelectedPackageSize.Key +
+                "2-XXXX000.FP000";
+
+            return qwr;
+        }
+
+
+        public static IBehaviour GetObjectInstance()
+        {
+
+            if (_instance == null)
+            {
+
+                _instance = new SiT3342Content();
+            }
+
+            IBehaviour singleton = _instance;
+
+            return singleton;
+        }
+
+        #endregion
+    }
+}

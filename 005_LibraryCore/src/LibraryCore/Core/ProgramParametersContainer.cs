@@ -1,0 +1,71 @@
+using LibraryCore.Models;
+using System;
+using System.Collections.Generic;
+
+namespace LibraryCore.Core
+{
+    public class ProgramParametersContainer
+    {
+        private List<KeyValuePair<string, string>> _parameters;
+        public virtual List<KeyValuePair<string, string>> Parameters
+        {
+            get
+            {
+                if (_parameters == null)
+                {
+                    _parameters = new List<KeyValuePair<string, string>>();
+                }
+                return _parameters;
+            }
+            set
+            {
+                if (value != null && value != _parameters)
+                {
+                    _parameters = value;
+                }
+            }
+        }
+
+        public string GetProgramString()
+        {
+            String result = null;
+            result = "PROGRAM(";
+            for (int i = 0; i < 61; i++)
+            {
+                KeyValuePair<string, string> bSizeValuePair = Parameters[i];
+                KeyValuePair<string, string> bValuePair = Parameters[i];
+
+                result += GetValueWithCorrectlySize(bValuePair.Value, bSizeValuePair.Key);
+
+                result += ",";
+                if (i == 60)
+                {
+                    result += ")";
+                }
+            }
+
+            return result;
+        }
+
+        private string GetValueWithCorrectlySize(string value, string size)
+        {
+
+            int sizeInt = Convert.ToInt32(size);
+
+            if (value.Length > sizeInt)
+                return value.Substring(0, sizeInt);
+            else if (value.Length < sizeInt)
+            {
+                int padding = sizeInt - value.Length;
+                for (int i = 0; i < padding; i++)
+                {
+                    value = value + "_";
+                }
+
+                return value;
+            }
+            else
+                return value;
+        }
+    }
+}
