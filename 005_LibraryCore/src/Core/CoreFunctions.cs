@@ -9,8 +9,8 @@ namespace LibraryCore.Core
 {
     public class CoreFunctions
     {
-        public static SByte ListDivider = Convert.ToSByte('|');
-        public static SByte FrequencyRangeDivider = Convert.ToSByte('-');
+        public static char ListDivider = '|';
+        public static char FrequencyRangeDivider = '-';
 
         public static bool ShowLVP_EXCL;
 
@@ -33,6 +33,14 @@ namespace LibraryCore.Core
                 return false;
             }
             return true;
+        }
+
+        public static void AddToFiltringCheck(List<KeyValuePair<string, string>> selectedOptions, M_DeviceOption option, string bufferPropertyName)
+        {
+            if (CheckKeyValuePair(option))
+            {
+                selectedOptions.Add(new KeyValuePair<string, string>(option.Key, bufferPropertyName));
+            }
         }
 
         public static List<M_DeviceOption> RemoveExtraElements(
@@ -121,7 +129,7 @@ namespace LibraryCore.Core
                 }
             }
 
-            if (type == ExclusionType.Export)
+            if (type == ExclusionType.NotAllow)
             {
                 if (String.IsNullOrEmpty(value))
                 {

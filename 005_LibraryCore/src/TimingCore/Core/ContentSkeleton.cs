@@ -94,6 +94,36 @@ namespace LibraryCore.Core
             }
         }
 
+        public virtual string GetProgramParameters()
+        {
+            return GetBodyOfValidContent(GetProgramParametersBody);
+        }
+
+        public virtual string GetVerifyParameters()
+        {
+            return GetBodyOfValidContent(GetVerifyParametersBody);
+        }
+
+        public virtual string GetCheckOrientationParameters()
+        {
+            return GetBodyOfValidContent(GetCheckOrientationParametersBody);
+        }
+
+        public virtual string GetJEDECContent()
+        {
+            return GetBodyOfValidContent(GetJEDECContentBody);
+        }
+
+        private string GetBodyOfValidContent(Func<string> body)
+        {
+            if (ValidateContent())
+            {
+                return body();
+            }
+
+            throw new Exception("Please select all the options");
+        }
+
         public virtual string GeneratePartNumber()
         {
             var result = Family + 
@@ -963,7 +993,7 @@ namespace LibraryCore.Core
             }
         }
 
-        protected virtual bool AllOptionsAreAlright()
+        public virtual bool AllOptionsAreAlright()
         {
             if (CoreFunctions.CheckKeyValuePair(SelectedFrequencyStability) &&
                 CoreFunctions.CheckKeyValuePair(SelectedTemperatureRange) &&
