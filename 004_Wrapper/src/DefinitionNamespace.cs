@@ -1,5 +1,6 @@
 using LibraryCore;
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace _0715ca566e9af26534cbd68afb86da9072f53924.DefinitionNamespace
@@ -27,6 +28,26 @@ namespace _0715ca566e9af26534cbd68afb86da9072f53924.DefinitionNamespace
             Definitions.TargetCalibrateFrequency = targetCalibrateFrequency;
             Definitions.TMState = _TMState;
             Definitions.AllowingExclusion = ExclusionTypeConverter.FromIntToExclusionType(isAllow);
+        }
+
+        public static ExclusionType getAllowingExclusion()
+        {
+            return Definitions.AllowingExclusion;
+        }
+
+        /// <summary>
+        /// The host's settings as the first program fields: (size, value) pairs.
+        /// </summary>
+        public static List<KeyValuePair<string, string>> getProgramParameters()
+        {
+            return new List<KeyValuePair<string, string>>
+            {
+                new KeyValuePair<string, string>("4", Definitions.Version ?? string.Empty),
+                new KeyValuePair<string, string>("4", Definitions.Subversion ?? string.Empty),
+                new KeyValuePair<string, string>("8", Definitions.VersionFW ?? string.Empty),
+                new KeyValuePair<string, string>("12", Definitions.TargetCalibrateFrequency ?? string.Empty),
+                new KeyValuePair<string, string>("4", Definitions.TMState ?? string.Empty)
+            };
         }
     }
 

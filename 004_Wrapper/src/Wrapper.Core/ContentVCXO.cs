@@ -82,7 +82,7 @@ namespace Wrapper.Core
             return result;
         }
 
-        public override void OnVCMOChanged()
+        public virtual void OnVCMOChanged()
         {
             this.OptionChanged();
         }
@@ -316,7 +316,7 @@ namespace Wrapper.Core
         public override string GeneratePartNumber()
         {
             string result = null;
-            result = base.GeneratePartNumber();
+            result = base.GeneratePartNumber().Substring(0, 10);
 
             result = result + this.SelectedSignallingType.Key + this.SelectedPackageSize.Key + this.SelectedFrequencyStability.Key + "-" + this.SelectedSupplyVoltage.Key + this.SelectedFeaturePin.Key + this.SelectedVCMO.Key
                 + this.Frequency.ToString("F6", System.Globalization.CultureInfo.GetCultureInfo("en-US"));

@@ -80,7 +80,7 @@ namespace Wrapper.Core
             return result;
         }
 
-        public override void OnSpecialFeatureChanged()
+        public virtual void OnSpecialFeatureChanged()
         {
             this.OptionChanged();
         }

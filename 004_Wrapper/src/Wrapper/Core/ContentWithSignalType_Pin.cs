@@ -217,7 +217,7 @@ namespace Wrapper.Core
         public override string GeneratePartNumber()
         {
             string result = null;
-            result = base.GeneratePartNumber();
+            result = base.GeneratePartNumber().Substring(0, 10);
             result += (this.SelectedSignallingType.Key + base.SelectedPackageSize.Key + base.SelectedFrequencyStability.Key + "-" + base.SelectedSupplyVoltage.Key + this.SelectedFeaturePin.Key + this.Frequency.ToString(@"F6", CultureInfo.GetCultureInfo("en-US")));
             return result;
         }

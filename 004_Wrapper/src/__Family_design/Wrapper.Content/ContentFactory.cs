@@ -48,6 +48,16 @@ namespace _0715ca566e9af26534cbd68afb86da9072f53924.Wrapper.Content
                 instance = SiT9387Content.GetObjectInstance();
             }
 
+            if (family.Equals("SiT3342"))
+            {
+                instance = SiT3342Content.GetObjectInstance();
+            }
+
+            if (family.Equals("SiT3343"))
+            {
+                instance = SiT3343Content.GetObjectInstance();
+            }
+
             if (family.Equals("SiT3372"))
             {
                 instance = SiT3372Content.GetObjectInstance();

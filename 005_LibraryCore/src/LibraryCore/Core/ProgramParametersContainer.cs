@@ -47,6 +47,41 @@ namespace LibraryCore.Core
             return result;
         }
 
+        public string GetVerifyString()
+        {
+            return "VERIFY" + GetProgramString().Substring("PROGRAM".Length);
+        }
+
+        /// <summary>
+        /// The 61 program fields as a JEDEC (JESD3) file: each character of the sized fields gives
+        /// eight fuses, least significant bit first.
+        /// </summary>
+        public string GetJEDECContent()
+        {
+            string fuses = "";
+            int fuseChecksum = 0;
+            for (int i = 0; i < 61; i++)
+            {
+                foreach (char character in GetValueWithCorrectlySize(Parameters[i].Value, Parameters[i].Key))
+                {
+                    fuseChecksum += (byte)character;
+                    for (int bit = 0; bit < 8; bit++)
+                    {
+                        fuses += (character >> bit) & 1;
+                    }
+                }
+            }
+
+            string content = "\x02*\nQF" + fuses.Length + "*\nF0*\nL0 " + fuses + "*\nC" + (fuseChecksum & 0xFFFF).ToString("X4") + "*\n\x03";
+            int transmissionChecksum = 0;
+            foreach (char character in content)
+            {
+                transmissionChecksum += character;
+            }
+
+            return content + (transmissionChecksum & 0xFFFF).ToString("X4");
+        }
+
         private string GetValueWithCorrectlySize(string value, string size)
         {
 

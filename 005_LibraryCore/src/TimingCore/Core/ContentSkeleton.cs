@@ -129,7 +129,6 @@ namespace LibraryCore.Core
             var result = Family + 
                 "A" + 
                 SelectedTemperatureRange.Key +
-                SelectedPackageSize.Key +
                 SelectedDriveStrength.Key;
 
             return result;

@@ -13,6 +13,8 @@ namespace Wrapper.Core
     {
         #region Fields
 
+        protected const string DataFileName = "Wrapper.PartData.json";
+
         protected List<M_PNDeviceOptions> _buffer;
 
         #endregion Fields
@@ -33,6 +35,87 @@ namespace Wrapper.Core
         }
 
         #endregion Initialize
+
+        #region Data
+
+        protected override void GetBuffer(string inputValue, bool inputValueIsCommercialFamily)
+        {
+            _buffer = FamilyData<M_PNDeviceOptions>.Load(DataFileName, inputValue).Records;
+        }
+
+        protected override void GetRestrictions(string inputValue)
+        {
+            _restrictions = FamilyData<M_PNDeviceOptions>.Load(DataFileName, inputValue).Restrictions;
+        }
+
+        protected override void GetDriveStrengths()
+        {
+            _driveStrengthsBuffer = FamilyData<M_PNDeviceOptions>.Load(DataFileName, this.Family).DriveStrengths;
+        }
+
+        protected override LibraryCore.ExclusionType GetAllowingExclusionValue()
+        {
+            return Definitions.getAllowingExclusion();
+        }
+
+        #endregion Data
+
+        #region Programming data
+
+        public override ProgramParametersContainer GetProgramParametersInClass(string partNumber)
+        {
+            this.Parse(partNumber);
+            if (this.ContentErrors.Count > 0)
+            {
+                throw new Exception(this.ContentErrors[0].Message);
+            }
+            if (!this.ValidateContent())
+            {
+                throw new Exception(this.LastError);
+            }
+
+            return this.GetProgramParametersContainer();
+        }
+
+        /// <summary>
+        /// The 61 program fields of the selected record: the host's settings, the frequency, then the record's own fields.
+        /// </summary>
+        protected ProgramParametersContainer GetProgramParametersContainer()
+        {
+            ProgramParametersContainer container = new ProgramParametersContainer();
+            container.Parameters.AddRange(Definitions.getProgramParameters());
+            container.Parameters.Add(new KeyValuePair<string, string>("12", this.Frequency.ToString("F6", CultureInfo.GetCultureInfo("en-US"))));
+            foreach (string field in CommonHelper.GetProgramParametersString(_buffer, _currentDB_RecordID).Split(CoreFunctions.ListDivider))
+            {
+                string[] sizeAndValue = field.Split(':');
+                container.Parameters.Add(new KeyValuePair<string, string>(sizeAndValue[0], sizeAndValue[1]));
+            }
+
+            return container;
+        }
+
+        protected override string GetProgramParametersBody()
+        {
+            return this.GetProgramParametersContainer().GetProgramString();
+        }
+
+        protected override string GetVerifyParametersBody()
+        {
+            return this.GetProgramParametersContainer().GetVerifyString();
+        }
+
+        protected override string GetCheckOrientationParametersBody()
+        {
+            M_PNDeviceOptions record = _buffer.Find(r => r.id == _currentDB_RecordID);
+            return "CHECK_ORIENTATION(" + this.SelectedPackageSize.Key + "," + record.ChipRevision + ")";
+        }
+
+        protected override string GetJEDECContentBody()
+        {
+            return this.GetProgramParametersContainer().GetJEDECContent();
+        }
+
+        #endregion Programming data
 
         #region IParsePartnumber
 
@@ -205,7 +288,7 @@ namespace Wrapper.Core
                 }
             }
 
-            if (Definitions.getAllowingExclusion() == LibraryCore.ExclusionType.Disabled)
+            if (Definitions.getAllowingExclusion() == LibraryCore.ExclusionType.NotAllow)
             {
                 for (int i = 0; i < this.FrequencyStability.Count; i++)
                 {
