@@ -26,6 +26,24 @@ namespace LibraryCore.Core
             }
         }
 
+        /// <summary>
+        /// The 61 program fields of a record: the host's settings, the frequency in MHz, then the record's
+        /// stored fields ("size:value" separated by CoreFunctions.ListDivider).
+        /// </summary>
+        public static ProgramParametersContainer Create(List<KeyValuePair<string, string>> settings, decimal frequency, string storedFields)
+        {
+            ProgramParametersContainer container = new ProgramParametersContainer();
+            container.Parameters.AddRange(settings);
+            container.Parameters.Add(new KeyValuePair<string, string>("12", frequency.ToString("F6", System.Globalization.CultureInfo.GetCultureInfo("en-US"))));
+            foreach (string field in storedFields.Split(CoreFunctions.ListDivider))
+            {
+                string[] sizeAndValue = field.Split(':');
+                container.Parameters.Add(new KeyValuePair<string, string>(sizeAndValue[0], sizeAndValue[1]));
+            }
+
+            return container;
+        }
+
         public string GetProgramString()
         {
             String result = null;

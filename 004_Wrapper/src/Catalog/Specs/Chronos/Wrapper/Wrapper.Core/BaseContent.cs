@@ -77,21 +77,9 @@ namespace Wrapper.Core
             return this.GetProgramParametersContainer();
         }
 
-        /// <summary>
-        /// The 61 program fields of the selected record: the host's settings, the frequency, then the record's own fields.
-        /// </summary>
         protected ProgramParametersContainer GetProgramParametersContainer()
         {
-            ProgramParametersContainer container = new ProgramParametersContainer();
-            container.Parameters.AddRange(Definitions.getProgramParameters());
-            container.Parameters.Add(new KeyValuePair<string, string>("12", this.Frequency.ToString("F6", CultureInfo.GetCultureInfo("en-US"))));
-            foreach (string field in CommonHelper.GetProgramParametersString(_buffer, _currentDB_RecordID).Split(CoreFunctions.ListDivider))
-            {
-                string[] sizeAndValue = field.Split(':');
-                container.Parameters.Add(new KeyValuePair<string, string>(sizeAndValue[0], sizeAndValue[1]));
-            }
-
-            return container;
+            return ProgramParametersContainer.Create(Definitions.getProgramParameters(), this.Frequency, CommonHelper.GetProgramParametersString(_buffer, _currentDB_RecordID));
         }
 
         protected override string GetProgramParametersBody()
