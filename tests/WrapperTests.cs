@@ -15,7 +15,7 @@ namespace Tests
     /// <summary>004_Wrapper through DBHelper, as a host application opens it, on the data file it ships.</summary>
     public class WrapperTests
     {
-        private static string Keys(System.Collections.Generic.List<LibraryCore.Models.M_DeviceOption> options)
+        internal static string Keys(System.Collections.Generic.List<LibraryCore.Models.M_DeviceOption> options)
         {
             return string.Join(",", options.Select(o => o.Key));
         }

@@ -1,11 +1,15 @@
-// Example host of 004_Wrapper: opens each argument (a family or a full part number) as a host application does
-// and prints what the content gives.
+// Example host of 004_Wrapper (and, built with PUBLIC_SOURCES, of 001_DLLPublicSources): opens each argument
+// (a family or a full part number) as a host application does and prints what the content gives.
 using System;
 using System.Linq;
 using LibraryCore;
 using LibraryCore.Core;
 using LibraryCore.Models;
+#if PUBLIC_SOURCES
+using Wrapper;
+#else
 using _0715ca566e9af26534cbd68afb86da9072f53924;
+#endif
 
 namespace WrapperExample
 {

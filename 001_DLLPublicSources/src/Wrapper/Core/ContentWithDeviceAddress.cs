@@ -263,7 +263,7 @@ namespace Wrapper.Core
 
         public override string GeneratePartNumber()
         {
-            string partnumber = base.GeneratePartNumber();
+            string partnumber = base.GeneratePartNumber().Substring(0, 10);
 
             partnumber += this.SelectedPackageSize.Key +
                          this.SelectedFrequencyStability.Key +

@@ -360,19 +360,6 @@ namespace LibraryCore.Core
                     case "SiT3372": Min = 8.0M; Max = 32.0M; LenghtAfterDot = localLenghtAfterDot; break;
                     case "SiT2024": Min = 115.0M; Max = 175.0M; LenghtAfterDot = localLenghtAfterDot; break;
                     case "SiT2020": Min = 115.0M; Max = 175.0M; LenghtAfterDot = localLenghtAfterDot; break;
-                    case "SiT5358":
-                        Max = 1.7M;
-                        if (Convert.ToDecimal(_selectedFrequencyStability.Key) >= 1.5M)
-                        {
-                            Min = 0.032768M;
-                            LenghtAfterDot = localLenghtAfterDot;
-                        }
-                        else
-                        {
-                            Min = 1.7M;
-                            LenghtAfterDot = 2;
-                        }
-                        break;
                     case "SiT2044":
                         Max = 36.0M;
                         if (Convert.ToDecimal(_selectedFrequencyStability.Key) >= 1.5M)

@@ -2,7 +2,6 @@ using System;
 using Wrapper.Core;
 
 
-using Wrapper.Core.Container;
 using Wrapper.Core.Content;
 using LibraryCore;
 

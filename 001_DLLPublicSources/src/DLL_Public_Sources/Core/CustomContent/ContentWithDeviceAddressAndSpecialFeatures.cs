@@ -342,7 +342,7 @@ namespace Wrapper.Core
         public override String GeneratePartNumber()
         {
             string partNumber = null;
-            partNumber = base.GeneratePartNumber();
+            partNumber = base.GeneratePartNumber().Substring(0, 10);
             partNumber += SelectedPackageSize.Key
                          + SelectedFrequencyStability.Key
                          + SelectedDeviceAddress.Key

@@ -1,5 +1,4 @@
 using System;
-using Wrapper.ParametersOptions;
 using Wrapper.Helpers;
 using Wrapper.Core;
 using LibraryCore;

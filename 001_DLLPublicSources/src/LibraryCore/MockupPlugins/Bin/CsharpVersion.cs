@@ -54,6 +54,26 @@ namespace _19972f7bb435e453c7e29f940973933ddc6d1a37.DefinitionNamespace
             AllowingExclusion = LibraryCore.ExclusionTypeConverter.FromIntToExclusionType(isAllow);
         }
 
+        public static LibraryCore.ExclusionType getAllowingExclusion()
+        {
+            return AllowingExclusion;
+        }
+
+        /// <summary>
+        /// The host's settings as the first program fields: (size, value) pairs.
+        /// </summary>
+        public static List<KeyValuePair<string, string>> getProgramParameters()
+        {
+            return new List<KeyValuePair<string, string>>
+            {
+                new KeyValuePair<string, string>("4", Version ?? string.Empty),
+                new KeyValuePair<string, string>("4", Subversion ?? string.Empty),
+                new KeyValuePair<string, string>("8", VersionFW ?? string.Empty),
+                new KeyValuePair<string, string>("12", TargetCalibrateFrequency ?? string.Empty),
+                new KeyValuePair<string, string>("4", TMState ?? string.Empty)
+            };
+        }
+
     }
 }
 
@@ -100,28 +120,29 @@ namespace Wrapper.Helpers
 
 namespace Wrapper.Core
 {
+    public enum ParameterName
+    {
+        PartFamily,
+        RevisionLetter,
+        PartNumber,
+        TimingGrade,
+        DriveStrength,
+        TemperatureRange,
+        PackageSize,
+        PartNumberLength,
+        FrequencyStability,
+        SupplyVoltage,
+        Frequency,
+        FeaturePin,
+        VCMO,
+        DividerBeforeFrequency,
+        SpecialFeature,
+        DriveType,
+        DeviceAddress
+    }
+
     public class ParseWorker
     {
-        public enum ParameterName
-        {
-            PartFamily,
-            RevisionLetter,
-            PartNumber,
-            TimingGrade,
-            DriveStrength,
-            TemperatureRange,
-            PackageSize,
-            PartNumberLength,
-            FrequencyStability,
-            SupplyVoltage,
-            Frequency,
-            FeaturePin,
-            VCMO,
-            DividerBeforeFrequency,
-            SpecialFeature,
-            DriveType,
-            DeviceAddress
-        }
 
         private static Dictionary<ParameterName, string> Parse_VCXO(string partnumber)
         {

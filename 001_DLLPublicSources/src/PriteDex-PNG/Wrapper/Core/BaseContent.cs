@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using LibraryCore.Core;
 using LibraryCore.Models;
-using Wrapper.Core.Definitions;
 using Wrapper.Helpers;
 using System.Linq;
 using LibraryCore;
@@ -23,6 +22,11 @@ namespace Wrapper.Core
         /// The buffer.
         /// </value>
         protected List<M_PNDeviceOptions> _buffer;
+
+        /// <summary>
+        /// The part data file, beside the application that loads this library.
+        /// </summary>
+        protected const string DataFileName = "DLLPublicSources.PartData.json";
 
         /// <summary>
         /// Gets/Sets the selected drive type.
@@ -103,6 +107,70 @@ namespace Wrapper.Core
             SetOptionLists();
             Refresh();
 
+        }
+
+        protected override void GetBuffer(string inputValue, bool inputValueIsCommercialFamily)
+        {
+            this._buffer = FamilyData<M_PNDeviceOptions>.Load(DataFileName, inputValue).Records;
+        }
+
+        protected override void GetRestrictions(string inputValue)
+        {
+            _restrictions = FamilyData<M_PNDeviceOptions>.Load(DataFileName, inputValue).Restrictions;
+        }
+
+        protected override void GetDriveStrengths()
+        {
+            _driveStrengthsBuffer = FamilyData<M_PNDeviceOptions>.Load(DataFileName, Family).DriveStrengths;
+        }
+
+        protected override ExclusionType GetAllowingExclusionValue()
+        {
+            return _19972f7bb435e453c7e29f940973933ddc6d1a37.DefinitionNamespace.Definitions.getAllowingExclusion();
+        }
+
+        /// <summary>
+        /// Parses the part number and gives the program fields of the record it selects.
+        /// </summary>
+        public override ProgramParametersContainer GetProgramParametersInClass(string partNumber)
+        {
+            Parse(partNumber);
+            if (ContentErrors.Count > 0)
+            {
+                throw new Exception(ContentErrors[0].Message);
+            }
+            if (!ValidateContent())
+            {
+                throw new Exception(LastError);
+            }
+
+            return GetProgramParametersContainer();
+        }
+
+        protected ProgramParametersContainer GetProgramParametersContainer()
+        {
+            return ProgramParametersContainer.Create(_19972f7bb435e453c7e29f940973933ddc6d1a37.DefinitionNamespace.Definitions.getProgramParameters(), Frequency, CommonHelper.GetProgramParametersString(this._buffer, _currentDB_RecordID));
+        }
+
+        protected override string GetProgramParametersBody()
+        {
+            return GetProgramParametersContainer().GetProgramString();
+        }
+
+        protected override string GetVerifyParametersBody()
+        {
+            return GetProgramParametersContainer().GetVerifyString();
+        }
+
+        protected override string GetCheckOrientationParametersBody()
+        {
+            M_PNDeviceOptions record = this._buffer.Find(r => r.id == _currentDB_RecordID);
+            return "CHECK_ORIENTATION(" + SelectedPackageSize.Key + "," + record.ChipRevision + ")";
+        }
+
+        protected override string GetJEDECContentBody()
+        {
+            return GetProgramParametersContainer().GetJEDECContent();
         }
 
         #region Properties
@@ -348,7 +416,7 @@ namespace Wrapper.Core
                     DriveStrength.Add(new M_DeviceOption(driveStrengthKeys[k], driveStrengthKeys[k]));
                 }
             }
-            if (_19972f7bb435e453c7e29f940973933ddc6d1a37.DefinitionNamespace.Definitions.getAllowingExclusion() == ExclusionType.none)
+            if (_19972f7bb435e453c7e29f940973933ddc6d1a37.DefinitionNamespace.Definitions.getAllowingExclusion() == ExclusionType.NotAllow)
             {
                 for (j = 0; j < FrequencyStability.Count; j++)     // sort by number instead of text
                 {

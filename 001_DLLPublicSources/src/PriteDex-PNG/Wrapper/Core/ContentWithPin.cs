@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using LibraryCore.Core;
 using LibraryCore.Models;
-using Wrapper.Core.Definitions;
 using Wrapper.Helpers;
 using System.Linq;
 using LibraryCore;
@@ -354,6 +353,7 @@ namespace Wrapper.Core
         {
             base.Clear();
             this._selectedFeaturePin = new M_DeviceOption();
+            this._selectedDriveType = DriveType.Count > 0 ? DriveType[0] : new M_DeviceOption();
         }
 
         #endregion
