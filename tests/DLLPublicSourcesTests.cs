@@ -29,6 +29,7 @@ namespace Tests
             Assert.Equal("0", WrapperTests.Keys(content.VCMO));
             Assert.Equal("-,1", WrapperTests.Keys(content.DeviceAddress));
             Assert.Equal("A,B", WrapperTests.Keys(content.SpecialFeature));
+            Assert.Equal("75,100,122.88,125,156.25,187.5", string.Join(",", PublicDBHelper.CreateContent("SiT5357").FixedFrequency));
             Assert.Equal("Device not supported.", Assert.Throws<Exception>(() => PublicDBHelper.CreateContent("SiT5999")).Message);
             Assert.Equal("Input string bad format", Assert.Throws<Exception>(() => PublicDBHelper.CreateContent("")).Message);
         }

@@ -34,6 +34,7 @@ namespace Tests
             Assert.Equal("E,N", Keys(content.FeaturePin));
             Assert.Equal("M,B", Keys(content.VCMO));
             Assert.Equal("A,B", Keys(content.SpecialFeature));
+            Assert.Equal("245.76,312.5,491.52,622.08,644.53125", string.Join(",", DBHelper.CreateContent("SiT3373").FixedFrequency));
         }
 
         [Fact]
