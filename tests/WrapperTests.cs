@@ -69,6 +69,9 @@ namespace Tests
 
             Assert.Equal(partNumber, content.Generate());
             Assert.Equal(partNumber, content.PartnumberPreview);
+
+            content.Clear();
+            Assert.Equal("", content.PartnumberPreview);
         }
 
         [Fact]

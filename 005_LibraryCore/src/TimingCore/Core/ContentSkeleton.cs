@@ -424,7 +424,7 @@ namespace LibraryCore.Core
 
             set
             {
-                if (!string.IsNullOrEmpty(value))
+                if (value != null)
                 {
                     _partnumberPreview = value;
 
