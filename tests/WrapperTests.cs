@@ -3,9 +3,9 @@ using System.Linq;
 using System.Windows.Forms;
 using LibraryCore;
 using LibraryCore.Core;
+using Wrapper;
 using Wrapper.Core;
-using _0715ca566e9af26534cbd68afb86da9072f53924;
-using _0715ca566e9af26534cbd68afb86da9072f53924.DefinitionNamespace;
+using Wrapper.DefinitionNamespace;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-namespace _0715ca566e9af26534cbd68afb86da9072f53924.DefinitionNamespace
+namespace Wrapper.DefinitionNamespace
 {
     public class Definitions
     {

@@ -5,11 +5,7 @@ using System.Linq;
 using LibraryCore;
 using LibraryCore.Core;
 using LibraryCore.Models;
-#if PUBLIC_SOURCES
 using Wrapper;
-#else
-using _0715ca566e9af26534cbd68afb86da9072f53924;
-#endif
 
 namespace WrapperExample
 {

@@ -5,7 +5,7 @@ using LibraryCore.Core;
 using LibraryCore.Models;
 using Wrapper.Core;
 
-namespace _0715ca566e9af26534cbd68afb86da9072f53924.Wrapper.Content
+namespace Wrapper.Content
 {
         public class SiT9387Content : ContentWithSignalType_Pin
         {

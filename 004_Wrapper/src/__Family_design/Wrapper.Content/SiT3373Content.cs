@@ -2,7 +2,7 @@ using LibraryCore.Core;
 using Wrapper.Core;
 using LibraryCore;
 
-namespace _0715ca566e9af26534cbd68afb86da9072f53924.Wrapper.Content
+namespace Wrapper.Content
 {
     public class SiT3373Content : ContentVCXO
     {

@@ -1,10 +1,10 @@
-namespace _0715ca566e9af26534cbd68afb86da9072f53924
+namespace Wrapper
 {
     using System;
 
     using LibraryCore;
 
-    using global::Wrapper.Core;
+    using Wrapper.Core;
 
     public class DBHelper
     {

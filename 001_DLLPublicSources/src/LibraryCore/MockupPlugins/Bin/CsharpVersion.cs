@@ -31,7 +31,7 @@ namespace Wrapper.Helpers
     }
 }
 
-namespace _19972f7bb435e453c7e29f940973933ddc6d1a37.DefinitionNamespace
+namespace Wrapper.DefinitionNamespace
 {
     public class Definitions
     {

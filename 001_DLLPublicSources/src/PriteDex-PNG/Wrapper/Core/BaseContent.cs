@@ -126,7 +126,7 @@ namespace Wrapper.Core
 
         protected override ExclusionType GetAllowingExclusionValue()
         {
-            return _19972f7bb435e453c7e29f940973933ddc6d1a37.DefinitionNamespace.Definitions.getAllowingExclusion();
+            return Wrapper.DefinitionNamespace.Definitions.getAllowingExclusion();
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace Wrapper.Core
 
         protected ProgramParametersContainer GetProgramParametersContainer()
         {
-            return ProgramParametersContainer.Create(_19972f7bb435e453c7e29f940973933ddc6d1a37.DefinitionNamespace.Definitions.getProgramParameters(), Frequency, CommonHelper.GetProgramParametersString(this._buffer, _currentDB_RecordID));
+            return ProgramParametersContainer.Create(Wrapper.DefinitionNamespace.Definitions.getProgramParameters(), Frequency, CommonHelper.GetProgramParametersString(this._buffer, _currentDB_RecordID));
         }
 
         protected override string GetProgramParametersBody()
@@ -416,7 +416,7 @@ namespace Wrapper.Core
                     DriveStrength.Add(new M_DeviceOption(driveStrengthKeys[k], driveStrengthKeys[k]));
                 }
             }
-            if (_19972f7bb435e453c7e29f940973933ddc6d1a37.DefinitionNamespace.Definitions.getAllowingExclusion() == ExclusionType.NotAllow)
+            if (Wrapper.DefinitionNamespace.Definitions.getAllowingExclusion() == ExclusionType.NotAllow)
             {
                 for (j = 0; j < FrequencyStability.Count; j++)     // sort by number instead of text
                 {

@@ -4,7 +4,7 @@ using LibraryCore;
 using LibraryCore.Core;
 using Wrapper.Core;
 
-namespace _0715ca566e9af26534cbd68afb86da9072f53924.Wrapper.Content
+namespace Wrapper.Content
 {
     public class SiT9346Content : ContentWithSignalType_PinAndSpecialFeatures
     {

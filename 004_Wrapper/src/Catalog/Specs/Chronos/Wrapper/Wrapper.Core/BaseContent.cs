@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Wrapper.Helpers;
-using _0715ca566e9af26534cbd68afb86da9072f53924.DefinitionNamespace;
+using Wrapper.DefinitionNamespace;
 
 namespace Wrapper.Core
 {
