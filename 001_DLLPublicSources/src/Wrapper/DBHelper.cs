@@ -16,7 +16,6 @@ namespace Wrapper
         {
             IBehaviour content = null;
             String family = null;
-            content = null;
             if (!string.IsNullOrEmpty(inputString))
             {
                 inputString = PartnumberAdapter(inputString);
@@ -39,8 +38,7 @@ namespace Wrapper
             }
             else
             {
-                string exception = "Input string bad format";
-                throw new Exception(exception);
+                throw new Exception("Input string bad format");
             }
         }
 
@@ -48,9 +46,7 @@ namespace Wrapper
         {
             
                     
-                BaseContent baseContent = null;
-                
-                    baseContent = (BaseContent)content;
+                BaseContent baseContent = (BaseContent)content;
                
             
             
@@ -64,10 +60,7 @@ namespace Wrapper
         public static IBehaviour AutoDetection(String inputString)
         {
 
-            IBehaviour content = null;
-
-
-            content = CreateContent(inputString);
+            IBehaviour content = CreateContent(inputString);
 
             if (inputString.Length != 7)
                 content = AutoDetection(content);
@@ -78,25 +71,20 @@ namespace Wrapper
 
         private static String PartnumberAdapter(String partnumber)
         {
-            string inputString = null;
-            string SiT_adapted = null;
-
-
-            inputString = null;
-            SiT_adapted = partnumber.Substring(0, 3);
-            inputString = partnumber.Substring(3);
+            string part1 = partnumber.Substring(0, 3);
+            string part2 = partnumber.Substring(3);
 
             if (partnumber.Length > 7)
             {
-                inputString = inputString.ToUpper();
+                part2 = part2.ToUpper();
 
-                if (SiT_adapted != "SiT")
+                if (part1 != "SiT")
                 {
-                    partnumber = "SiT" + inputString;
+                    partnumber = "SiT" + part2;
                 }
                 else
                 {
-                    partnumber = SiT_adapted + inputString;
+                    partnumber = part1 + part2;
                 }
 
                 try
@@ -113,14 +101,14 @@ namespace Wrapper
             }
             else
             {
-                if (SiT_adapted != "SiT")
+                if (part1 != "SiT")
                 {
-                    partnumber = "SiT" + inputString;
+                    partnumber = "SiT" + part2;
 
                 }
                 else
                 {
-                    partnumber = SiT_adapted + inputString;
+                    partnumber = part1 + part2;
                 }
 
             }

@@ -12,12 +12,8 @@ namespace Wrapper
 
         public static IBehaviour CreateContent(string inputString)
         {
-            IBehaviour content;
-            string familyCompare;
+            IBehaviour content = null;
             string family = null;
-
-            content = null;
-            familyCompare = null;
 
             if (!string.IsNullOrEmpty(inputString))
             {
@@ -36,44 +32,31 @@ namespace Wrapper
                 return content;
             }
 
-            familyCompare = "Input string bad format";
-            throw new Exception(familyCompare);
+            throw new Exception("Input string bad format");
         }
 
         private static IBehaviour AutoDetection(IBehaviour content)
         {
-            BaseContent baseContent = null;
-            baseContent = (BaseContent)content;
-
-            IBehaviour singlton = baseContent;
-            return singlton;
+            BaseContent baseContent = (BaseContent)content;
+            return baseContent;
         }
 
         public static IBehaviour AutoDetection(string inputString)
         {
-            IBehaviour content = null;
-
-            content = CreateContent(inputString);
+            IBehaviour content = CreateContent(inputString);
 
             if (inputString.Length != 7)
             {
                 content = AutoDetection(content);
             }
 
-            IBehaviour singlton = content;
-
-            return singlton;
+            return content;
         }
 
         private static string PartnumberAdapter(string partnumber)
         {
-            string part2;
-            string part1 = null;
-
-            part2 = null;
-
-            part1 = partnumber.Substring(0, 3);
-            part2 = partnumber.Substring(3);
+            string part1 = partnumber.Substring(0, 3);
+            string part2 = partnumber.Substring(3);
 
             if (partnumber.Length > 7)
             {
@@ -90,9 +73,7 @@ namespace Wrapper
 
                 try
                 {
-                    char lastChar = partnumber[partnumber.Length - 1];
-                    // ReSharper disable once UnusedVariable
-                    int tempResult = int.Parse(lastChar.ToString());
+                    int.Parse(partnumber[partnumber.Length - 1].ToString());
                 }
                 catch (Exception)
                 {
@@ -111,9 +92,7 @@ namespace Wrapper
                 }
             }
 
-            string result = partnumber;
-
-            return result;
+            return partnumber;
         }
 
         #endregion

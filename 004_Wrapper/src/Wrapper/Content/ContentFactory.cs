@@ -11,7 +11,6 @@ namespace Wrapper.Content
         public static IBehaviour CreateContent(string family)
         {
             IBehaviour instance = null;
-            instance = null;
 
             if (family.Equals("SiT9346"))
             {
@@ -67,20 +66,17 @@ namespace Wrapper.Content
             {
                 instance = SiT3373Content.GetObjectInstance();
             }
-            IBehaviour singleton;
-
             if (instance != null)
             {
                 instance.Clear();
                 instance.Refresh();
-                singleton = instance;
             }
             else
             {
                 throw new Exception("Device not supported.");
             }
 
-            return singleton;
+            return instance;
         }
 
         #endregion

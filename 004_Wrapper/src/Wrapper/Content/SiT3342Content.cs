@@ -30,10 +30,8 @@ namespace Wrapper.Content
 
         protected override string GenerateFpPartnumber()
         {
-            string qwr = Family + "AI-" + this.SelectedSignallingType.Key + this.SelectedPackageSize.Key +
+            return Family + "AI-" + this.SelectedSignallingType.Key + this.SelectedPackageSize.Key +
                 "2-XXXX000.FP000";
-
-            return qwr;
         }
 
 
@@ -46,9 +44,7 @@ namespace Wrapper.Content
                 _instance = new SiT3342Content();
             }
 
-            IBehaviour singleton = _instance;
-
-            return singleton;
+            return _instance;
         }
 
         #endregion

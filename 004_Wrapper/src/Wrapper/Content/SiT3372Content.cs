@@ -29,10 +29,8 @@ namespace Wrapper.Content
 
         protected override string GenerateFpPartnumber()
         {
-            string qwr = Family + "AI-" + this.SelectedSignallingType.Key + this.SelectedPackageSize.Key +
+            return Family + "AI-" + this.SelectedSignallingType.Key + this.SelectedPackageSize.Key +
                 "2-XXXX000.FP000";
-
-            return qwr;
         }
 
 
@@ -45,9 +43,7 @@ namespace Wrapper.Content
                 _instance = new SiT3372Content();
             }
 
-            IBehaviour singleton = _instance;
-
-            return singleton;
+            return _instance;
         }
 
         #endregion

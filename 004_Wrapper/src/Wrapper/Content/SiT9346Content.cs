@@ -15,8 +15,8 @@ namespace Wrapper.Content
             int Sit9346_Min = 1;
             int Sit9346_Max = 220;
             Family = "SiT9346";
-            this.Min = (Decimal)Sit9346_Min;
-            this.Max = (Decimal)Sit9346_Max;
+            this.Min = Sit9346_Min;
+            this.Max = Sit9346_Max;
             LenghtAfterDot = 6;// значение после запятой
             this.Initialize();
         }
@@ -36,7 +36,7 @@ namespace Wrapper.Content
             return result;
         }
 
-        public new static IBehaviour GetObjectInstance()
+        public static IBehaviour GetObjectInstance()
         {
             if (_instance == null)
             {

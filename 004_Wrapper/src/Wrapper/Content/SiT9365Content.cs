@@ -16,8 +16,8 @@ namespace Wrapper.Content
                 int Sit9365_Min = 25;
                 int Sit9365_Max = 325;
                 Family = "SiT9365";
-                this.Min = (Decimal)Sit9365_Min;
-                this.Max = (Decimal)Sit9365_Max;
+                this.Min = Sit9365_Min;
+                this.Max = Sit9365_Max;
                 LenghtAfterDot = 6;// значение после запятой
                 this.Initialize();
             }
@@ -29,7 +29,7 @@ namespace Wrapper.Content
                 return result;
             }
 
-            public new static IBehaviour GetObjectInstance()
+            public static IBehaviour GetObjectInstance()
             {
                 if (_instance == null)
                 {

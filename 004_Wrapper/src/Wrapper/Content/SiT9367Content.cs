@@ -15,8 +15,8 @@ namespace Wrapper.Content
             {
                 int Sit9367_Max = 725;
                 Family = "SiT9367";
-                this.Min = Convert.ToDecimal((double)220.000001);
-                this.Max = (Decimal)Sit9367_Max;
+                this.Min = Convert.ToDecimal(220.000001);
+                this.Max = Sit9367_Max;
                 LenghtAfterDot = 6;// значение после запятой
                 this.Initialize();
             }
@@ -36,7 +36,7 @@ namespace Wrapper.Content
                 return result;
             }
 
-            public new static IBehaviour GetObjectInstance()
+            public static IBehaviour GetObjectInstance()
             {
                 if (_instance == null)
                 {

@@ -16,8 +16,8 @@ namespace Wrapper.Content
                 int Sit9386_Min = 1;
                 int Sit9386_Max = 220;
                 Family = "SiT9386";
-                this.Min = (Decimal)Sit9386_Min;
-                this.Max = (Decimal)Sit9386_Max;
+                this.Min = Sit9386_Min;
+                this.Max = Sit9386_Max;
                 LenghtAfterDot = 6;// значение после запятой
                 this.Initialize();
             }
@@ -37,7 +37,7 @@ namespace Wrapper.Content
                 return result;
             }
 
-            public new static IBehaviour GetObjectInstance()
+            public static IBehaviour GetObjectInstance()
             {
                 if (_instance == null)
                 {

@@ -14,10 +14,6 @@ namespace Wrapper.Core
         public static IBehaviour CreateContent(string family)
         {
             IBehaviour content = null;
-
-
-
-            content = null;
             if (family.Equals("SiT5146"))
             {
                 content = SiT5146Content.GetObjectInstance();

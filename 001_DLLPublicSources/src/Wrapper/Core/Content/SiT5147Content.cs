@@ -16,11 +16,11 @@ namespace Wrapper.Core
             private SiT5147Content()
                 : base()
             {
-                int tempStart = 220;
+                int tempEnd = 220;
 
                 Family = "SiT5147";
                 Min = Convert.ToDecimal(60.000001);
-                Max = tempStart;
+                Max = tempEnd;
                 LenghtAfterDot = 6;
                 Initialize();
             }
