@@ -564,9 +564,7 @@ namespace Wrapper.Core
         {
             int i;
             string[] freqArray = null;
-            List<string> freqList = null;
-
-            freqList = new List<string>();
+            List<string> freqList = new List<string>();
 
             for (i = 0; i < buffer.Count; i++)
             {

@@ -341,8 +341,7 @@ namespace Wrapper.Core
         /// <returns>String PartNumber</returns>
         public override String GeneratePartNumber()
         {
-            string partNumber = null;
-            partNumber = base.GeneratePartNumber().Substring(0, 10);
+            string partNumber = base.GeneratePartNumber().Substring(0, 10);
             partNumber += SelectedPackageSize.Key
                          + SelectedFrequencyStability.Key
                          + SelectedDeviceAddress.Key

@@ -26,8 +26,7 @@ namespace Wrapper.Core
 
         public static List<LibraryCore.Models.M_DeviceOption> ConvertParameter(List<LibraryCore.Models.M_DeviceOption> parametersList, List<string> keys, Exception notfoundException)
         {
-            List<LibraryCore.Models.M_DeviceOption> result = null;
-            result = new List<LibraryCore.Models.M_DeviceOption>();
+            List<LibraryCore.Models.M_DeviceOption> result = new List<LibraryCore.Models.M_DeviceOption>();
             for (int i = 0; i < keys.Count; i++)
             {
                 result.Add(ConvertParameter(parametersList, keys[i], notfoundException));

@@ -8,8 +8,7 @@ namespace Wrapper.Core
 
         private static Dictionary<ParameterName, string> Parse_VCXO(string partnumber)
         {
-            Dictionary<ParameterName, string> result = null;
-            result = new Dictionary<ParameterName, string>();
+            Dictionary<ParameterName, string> result = new Dictionary<ParameterName, string>();
             result.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
             result.Add(ParameterName.RevisionLetter, "A");
             result.Add(ParameterName.TemperatureRange, partnumber.Substring(8, 1));
@@ -26,8 +25,7 @@ namespace Wrapper.Core
 
         private static System.Collections.Generic.Dictionary<ParameterName, string> Parse_TCXO(string partnumber)
         {
-            System.Collections.Generic.Dictionary<ParameterName, string> result = null;
-            result = new System.Collections.Generic.Dictionary<ParameterName, string>();
+            System.Collections.Generic.Dictionary<ParameterName, string> result = new System.Collections.Generic.Dictionary<ParameterName, string>();
             result.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
             result.Add(ParameterName.RevisionLetter, "A");
             result.Add(ParameterName.TemperatureRange, partnumber.Substring(8, 1));
@@ -45,8 +43,7 @@ namespace Wrapper.Core
 
         private static System.Collections.Generic.Dictionary<ParameterName, string> Parse_TCXO_WithSpecial(string partnumber)
         {
-            System.Collections.Generic.Dictionary<ParameterName, string> result = null;
-            result = new System.Collections.Generic.Dictionary<ParameterName, string>();
+            System.Collections.Generic.Dictionary<ParameterName, string> result = new System.Collections.Generic.Dictionary<ParameterName, string>();
             result.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
             result.Add(ParameterName.RevisionLetter, "A");
             result.Add(ParameterName.TemperatureRange, partnumber.Substring(8, 1));
@@ -64,8 +61,7 @@ namespace Wrapper.Core
 
         private static System.Collections.Generic.Dictionary<ParameterName, string> Parse_STOE(string partnumber)
         {
-            Dictionary<ParameterName, string> result = null;
-            result = new Dictionary<ParameterName, string>();
+            Dictionary<ParameterName, string> result = new Dictionary<ParameterName, string>();
             result.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
             result.Add(ParameterName.RevisionLetter, "A");
             result.Add(ParameterName.TemperatureRange, partnumber.Substring(8, 1));
@@ -81,8 +77,7 @@ namespace Wrapper.Core
 
         private static System.Collections.Generic.Dictionary<ParameterName, string> Parse_DCXO(string partnumber)
         {
-            System.Collections.Generic.Dictionary<ParameterName, string> result = null;
-            result = new System.Collections.Generic.Dictionary<ParameterName, string>();
+            System.Collections.Generic.Dictionary<ParameterName, string> result = new System.Collections.Generic.Dictionary<ParameterName, string>();
             result.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
             result.Add(ParameterName.RevisionLetter, "A");
             result.Add(ParameterName.TemperatureRange, partnumber.Substring(8, 1));
@@ -100,8 +95,7 @@ namespace Wrapper.Core
 
         public static Dictionary<ParameterName, string> ParsePartnumber(String partnumber)
         {
-            string partfamily = null;
-            partfamily = partnumber.Substring(0, 7);
+            string partfamily = partnumber.Substring(0, 7);
             if (partfamily == "SiT5155" || partfamily == "SiT5156" || partfamily == "SiT5157" || partfamily == "SiT5356" || partfamily == "SiT5357" || partfamily == "SiT5358" || partfamily == "SiT5359")
 
             {

@@ -4,8 +4,7 @@ namespace Wrapper.Helpers
     {
         public static string GetProgramParametersString(System.Collections.Generic.List<M_PNDeviceOptions> buffer, string id)
         {
-            string result = null;
-            result = "";
+            string result = "";
             for (int i = 0; i < buffer.Count; i++)
             {
                 if (buffer[i].id.Equals(id))

@@ -171,8 +171,7 @@ namespace Wrapper.Core
             Exception exceptionSignallingType = null;
             Exception exceptionVCMO = null;
 
-            Dictionary<ParameterName, string> parseResult = null;
-            parseResult = ParseWorker.ParsePartnumber(partnumber);
+            Dictionary<ParameterName, string> parseResult = ParseWorker.ParsePartnumber(partnumber);
 
             this.ContentErrors.Clear();
 
@@ -315,8 +314,7 @@ namespace Wrapper.Core
 
         public override string GeneratePartNumber()
         {
-            string result = null;
-            result = base.GeneratePartNumber().Substring(0, 10);
+            string result = base.GeneratePartNumber().Substring(0, 10);
 
             result = result + this.SelectedSignallingType.Key + this.SelectedPackageSize.Key + this.SelectedFrequencyStability.Key + "-" + this.SelectedSupplyVoltage.Key + this.SelectedFeaturePin.Key + this.SelectedVCMO.Key
                 + this.Frequency.ToString("F6", System.Globalization.CultureInfo.GetCultureInfo("en-US"));

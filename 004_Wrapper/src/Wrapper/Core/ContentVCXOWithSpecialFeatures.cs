@@ -170,8 +170,7 @@ namespace Wrapper.Core
             Exception exceptionVCMO = null;
             Exception exceptionSpecialFeature = null;
 
-            Dictionary<ParameterName, string> parseResult = null;
-            parseResult = ParseWorker.ParsePartnumber(partnumber);
+            Dictionary<ParameterName, string> parseResult = ParseWorker.ParsePartnumber(partnumber);
 
             this.ContentErrors.Clear();
 
@@ -315,8 +314,7 @@ namespace Wrapper.Core
 
         public override string GeneratePartNumber()
         {
-            string result = null;
-            result = base.GeneratePartNumber();
+            string result = base.GeneratePartNumber();
             result = result.Substring(0, 9);
             result = result + this.SelectedSpecialFeature.Key + this.SelectedSignallingType.Key + this.SelectedPackageSize.Key + this.SelectedFrequencyStability.Key + "-" + this.SelectedSupplyVoltage.Key +
                 this.SelectedFeaturePin.Key + this.SelectedVCMO.Key + this.Frequency.ToString("F6", System.Globalization.CultureInfo.GetCultureInfo("en-US"));

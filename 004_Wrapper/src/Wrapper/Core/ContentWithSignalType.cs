@@ -247,9 +247,7 @@ namespace Wrapper.Core
 
         public override string GeneratePartNumber()
         {
-            string partnumber = null;
-
-            partnumber = base.GeneratePartNumber();
+            string partnumber = base.GeneratePartNumber();
             partnumber += this.SelectedSignallingType.Key + this.SelectedPackageSize.Key + this.SelectedFrequencyStability.Key + "-" + this.SelectedSupplyVoltage.Key + this.Frequency.ToString("F6", CultureInfo.GetCultureInfo("en-US"));
 
 

@@ -109,8 +109,7 @@ namespace Wrapper.Core
         }
         public override void Parse(string partnumber)
         {
-            System.Collections.Generic.Dictionary<ParameterName, string> parsedData = null;
-            parsedData = ParseWorker.ParsePartnumber(partnumber);
+            System.Collections.Generic.Dictionary<ParameterName, string> parsedData = ParseWorker.ParsePartnumber(partnumber);
             ContentErrors.Clear();
             try
             {
@@ -216,8 +215,7 @@ namespace Wrapper.Core
         }
         public override string GeneratePartNumber()
         {
-            string result = null;
-            result = base.GeneratePartNumber().Substring(0, 10);
+            string result = base.GeneratePartNumber().Substring(0, 10);
             result += (this.SelectedSignallingType.Key + base.SelectedPackageSize.Key + base.SelectedFrequencyStability.Key + "-" + base.SelectedSupplyVoltage.Key + this.SelectedFeaturePin.Key + this.Frequency.ToString(@"F6", CultureInfo.GetCultureInfo("en-US")));
             return result;
         }

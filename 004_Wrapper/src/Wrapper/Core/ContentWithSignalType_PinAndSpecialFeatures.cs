@@ -110,8 +110,7 @@ namespace Wrapper.Core
         }
         public override void Parse(string partnumber)
         {
-            System.Collections.Generic.Dictionary<ParameterName, string> parsedData = null;
-            parsedData = ParseWorker.ParsePartnumber(partnumber);
+            System.Collections.Generic.Dictionary<ParameterName, string> parsedData = ParseWorker.ParsePartnumber(partnumber);
             ContentErrors.Clear();
             try
             {
@@ -226,8 +225,7 @@ namespace Wrapper.Core
         }
         public override string GeneratePartNumber()
         {
-            string result = null;
-            result = base.GeneratePartNumber().Substring(0, 10);
+            string result = base.GeneratePartNumber().Substring(0, 10);
             result += (this.SelectedSignallingType.Key + base.SelectedPackageSize.Key + base.SelectedFrequencyStability.Key + this.SelectedSpecialFeature.Key + base.SelectedSupplyVoltage.Key + this.SelectedFeaturePin.Key + this.Frequency.ToString(@"F6", CultureInfo.GetCultureInfo("en-US")));
             return result;
         }

@@ -41,8 +41,7 @@ namespace Wrapper.Core
 
         public static List<M_DeviceOption> ConvertParameter(List<M_DeviceOption> parametersList, List<string> keys, System.Exception notfoundException)
         {
-            List<M_DeviceOption> result = null;
-            result = new List<M_DeviceOption>();
+            List<M_DeviceOption> result = new List<M_DeviceOption>();
 
             for (int i = 0; i < keys.Count; ++i)
             {

@@ -9,8 +9,7 @@ namespace Wrapper.Core
         static Dictionary<ParameterName, string> Parse_STOE(string partnumber)
         {
             
-            Dictionary<ParameterName, string> values = null;
-            values = new Dictionary<ParameterName, string>();
+            Dictionary<ParameterName, string> values = new Dictionary<ParameterName, string>();
 
             values.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
             values.Add(ParameterName.RevisionLetter, "A");
@@ -28,8 +27,7 @@ namespace Wrapper.Core
         static Dictionary<ParameterName, string> Parse_STOE_WithSpecial(string partnumber)
         {
             
-            Dictionary<ParameterName, string> values = null;
-            values = new Dictionary<ParameterName, string>();
+            Dictionary<ParameterName, string> values = new Dictionary<ParameterName, string>();
 
             values.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
             values.Add(ParameterName.RevisionLetter, "A");
@@ -48,8 +46,7 @@ namespace Wrapper.Core
         static Dictionary<ParameterName, string> Parse_VCXO(string partnumber)
         {
 
-            Dictionary<ParameterName, string> values = null;
-            values = new Dictionary<ParameterName, string>();
+            Dictionary<ParameterName, string> values = new Dictionary<ParameterName, string>();
 
             values.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
             values.Add(ParameterName.RevisionLetter, "A");
@@ -69,8 +66,7 @@ namespace Wrapper.Core
         static Dictionary<ParameterName, string> Parse_VCXO_WithSpecial(string partnumber)
         {
 
-            Dictionary<ParameterName, string> values = null;
-            values = new Dictionary<ParameterName, string>();
+            Dictionary<ParameterName, string> values = new Dictionary<ParameterName, string>();
 
             values.Add(ParameterName.PartFamily, partnumber.Substring(0, 7));
             values.Add(ParameterName.RevisionLetter, "A");

@@ -7,8 +7,7 @@ namespace Wrapper.Helpers
     {
         public static string GetProgramParametersString(List<M_PNDeviceOptions> buffer, string id)
         {
-            string result = null;
-            result = "";
+            string result = "";
 
             for (int i = 0; i < buffer.Count; ++i)
             {

@@ -47,8 +47,7 @@ namespace LibraryCore.Core
             List<M_DeviceOption> baseList,
             List<M_DeviceOption> neededItems)
         {
-            List<M_DeviceOption> filteredList = null;
-            filteredList = new List<M_DeviceOption>();
+            List<M_DeviceOption> filteredList = new List<M_DeviceOption>();
 
             for (Int32 i = 0; i < baseList.Count; i++)
             {
@@ -117,9 +116,7 @@ namespace LibraryCore.Core
             ExclusionType type //excl or export
             )
         {
-            String value = null;
-
-            value = "";
+            String value = "";
 
             for (Int32 i = 0; i < restrictions.Count; i++)
             {
@@ -168,9 +165,7 @@ namespace LibraryCore.Core
             , String sv //supply voltage    
             )
         {
-            String value = null;
-
-            value = "-";
+            String value = "-";
 
             if (driveStrength != null)
             {

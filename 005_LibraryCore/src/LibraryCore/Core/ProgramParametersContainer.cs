@@ -46,8 +46,7 @@ namespace LibraryCore.Core
 
         public string GetProgramString()
         {
-            String result = null;
-            result = "PROGRAM(";
+            String result = "PROGRAM(";
             for (int i = 0; i < 61; i++)
             {
                 KeyValuePair<string, string> bSizeValuePair = Parameters[i];

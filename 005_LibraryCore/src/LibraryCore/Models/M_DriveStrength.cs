@@ -15,8 +15,7 @@ namespace LibraryCore.Models
 
         private List<String> ConvertToList(String[] arr)
         {
-            List<String> list = null;
-            list = new List<string>();
+            List<String> list = new List<string>();
 
             for (int i = 0; i < arr.Length; i++)
             {
