@@ -26,8 +26,7 @@ namespace Wrapper.Core
                     this._vcmo = new List<M_DeviceOption>();
                 }
 
-                var result = this._vcmo;
-                return result;
+                return this._vcmo;
             }
             set
             {
@@ -40,8 +39,7 @@ namespace Wrapper.Core
         {
             get
             {
-                var result = this._selectedVCMO;
-                return result;
+                return this._selectedVCMO;
             }
             set
             {
@@ -283,17 +281,13 @@ namespace Wrapper.Core
                     parseResult[ParameterName.Frequency] = parseResult[ParameterName.Frequency].Replace(",", ".");
                 }
 
-                decimal tempFreq;
-
                 try
                 {
-                    tempFreq = System.Convert.ToDecimal(parseResult[ParameterName.Frequency], System.Globalization.CultureInfo.GetCultureInfo("en-US"));
-                    this.Frequency = tempFreq;
+                    this.Frequency = System.Convert.ToDecimal(parseResult[ParameterName.Frequency], System.Globalization.CultureInfo.GetCultureInfo("en-US"));
                 }
                 catch (Exception)
                 {
-                    tempFreq = 0;
-                    this.Frequency = tempFreq;
+                    this.Frequency = 0;
                 }
                 finally
                 {

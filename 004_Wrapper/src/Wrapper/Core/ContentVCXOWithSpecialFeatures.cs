@@ -25,8 +25,7 @@ namespace Wrapper.Core
                     this._specialFeature = new List<M_DeviceOption>();
                 }
 
-                var result = this._specialFeature;
-                return result;
+                return this._specialFeature;
             }
             set
             {
@@ -39,8 +38,7 @@ namespace Wrapper.Core
         {
             get
             {
-                var result = this._selectedSpecialFeature;
-                return result;
+                return this._selectedSpecialFeature;
             }
             set
             {
@@ -283,17 +281,13 @@ namespace Wrapper.Core
                     parseResult[ParameterName.Frequency] = parseResult[ParameterName.Frequency].Replace(",", ".");
                 }
 
-                decimal tempFreq;
-
                 try
                 {
-                    tempFreq = System.Convert.ToDecimal(parseResult[ParameterName.Frequency], System.Globalization.CultureInfo.GetCultureInfo("en-US"));
-                    this.Frequency = tempFreq;
+                    this.Frequency = System.Convert.ToDecimal(parseResult[ParameterName.Frequency], System.Globalization.CultureInfo.GetCultureInfo("en-US"));
                 }
                 catch (Exception)
                 {
-                    tempFreq = 0;
-                    this.Frequency = tempFreq;
+                    this.Frequency = 0;
                 }
                 finally
                 {

@@ -196,12 +196,12 @@ namespace Wrapper.Core
                     }
                     catch (Exception)
                     {
-                        this.Frequency = (decimal)0;
+                        this.Frequency = 0;
                     }
                 }
                 finally
                 {
-                    if (this.Frequency == (decimal)0)
+                    if (this.Frequency == 0)
                     {
                         throw new Exception("Invalid Frequency");
                     }
