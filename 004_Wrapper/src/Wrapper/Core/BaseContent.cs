@@ -345,7 +345,7 @@ namespace Wrapper.Core
                     continue;
                 }
 
-                if (_buffer[i].Frequency.Contains('-'))
+                if (_buffer[i].Frequency.Contains(CoreFunctions.FrequencyRangeDivider))
                 {
                     if (this.CheckFrequencyRange(_buffer[i].Frequency))
                     {
@@ -364,7 +364,7 @@ namespace Wrapper.Core
             {
                 for (int i = 0; i < tempFilterList.Count; i++)
                 {
-                    if (tempFilterList[i].Frequency.Contains('-'))
+                    if (tempFilterList[i].Frequency.Contains(CoreFunctions.FrequencyRangeDivider))
                     {
                         tempFilterList.Remove(tempFilterList[i]);
                         i--;
@@ -400,7 +400,7 @@ namespace Wrapper.Core
 
             for (int i = 0; i < buffer.Count; i++)
             {
-                if (buffer[i].Frequency.Contains('-'))
+                if (buffer[i].Frequency.Contains(CoreFunctions.FrequencyRangeDivider))
                 {
                     return null;
                 }

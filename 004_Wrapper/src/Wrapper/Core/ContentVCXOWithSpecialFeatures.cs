@@ -158,16 +158,6 @@ namespace Wrapper.Core
 
         public override void Parse(string partnumber)
         {
-            Exception exceptionFrequency = null;
-            Exception exceptionFrequencyStability = null;
-            Exception exceptionTemperatureRange = null;
-            Exception exceptionPackageSize = null;
-            Exception exceptionSupplyVoltage = null;
-            Exception exceptionFeaturePin = null;
-            Exception exceptionSignallingType = null;
-            Exception exceptionVCMO = null;
-            Exception exceptionSpecialFeature = null;
-
             Dictionary<ParameterName, string> parseResult = ParseWorker.ParsePartnumber(partnumber);
 
             this.ContentErrors.Clear();
@@ -184,9 +174,8 @@ namespace Wrapper.Core
                     throw ParameterConverter.TemperatureRange_Exception;
                 }
             }
-            catch (Exception ex1)
+            catch (Exception exceptionTemperatureRange)
             {
-                exceptionTemperatureRange = ex1;
                 this.ContentErrors.Add(exceptionTemperatureRange);
             }
 
@@ -202,9 +191,8 @@ namespace Wrapper.Core
                     throw ParameterConverter.FrequencyStability_Exception;
                 }
             }
-            catch (Exception ex5)
+            catch (Exception exceptionFrequencyStability)
             {
-                exceptionFrequencyStability = ex5;
                 this.ContentErrors.Add(exceptionFrequencyStability);
             }
 
@@ -213,9 +201,8 @@ namespace Wrapper.Core
                 this._selectedPackageSize = ParameterConverter.ConvertPackageSize(parseResult[ParameterName.PackageSize]);
                 this.NotifyPropertyChanged("SelectedPackageSize");
             }
-            catch (Exception ex6)
+            catch (Exception exceptionPackageSize)
             {
-                exceptionPackageSize = ex6;
                 this.ContentErrors.Add(exceptionPackageSize);
             }
 
@@ -224,9 +211,8 @@ namespace Wrapper.Core
                 this._selectedSupplyVoltage = ParameterConverter.ConvertSupplyVoltage(parseResult[ParameterName.SupplyVoltage]);
                 this.NotifyPropertyChanged("SelectedSupplyVoltage");
             }
-            catch (Exception ex15)
+            catch (Exception exceptionSupplyVoltage)
             {
-                exceptionSupplyVoltage = ex15;
                 this.ContentErrors.Add(exceptionSupplyVoltage);
             }
 
@@ -235,9 +221,8 @@ namespace Wrapper.Core
                 this._selectedFeaturePin = ParameterConverter.ConvertFeaturePin(parseResult[ParameterName.FeaturePin]);
                 this.NotifyPropertyChanged("SelectedFeaturePin");
             }
-            catch (Exception ex19)
+            catch (Exception exceptionFeaturePin)
             {
-                exceptionFeaturePin = ex19;
                 this.ContentErrors.Add(exceptionFeaturePin);
             }
 
@@ -246,9 +231,8 @@ namespace Wrapper.Core
                 this._selectedSignallingType = ParameterConverter.ConvertSignallingType(parseResult[ParameterName.SignallingType]);
                 this.NotifyPropertyChanged("SelectedSignallingType");
             }
-            catch (Exception ex20)
+            catch (Exception exceptionSignallingType)
             {
-                exceptionSignallingType = ex20;
                 this.ContentErrors.Add(exceptionSignallingType);
             }
 
@@ -257,9 +241,8 @@ namespace Wrapper.Core
                 this._selectedVCMO = ParameterConverter.ConvertVCMO(parseResult[ParameterName.VCMO]);
                 this.NotifyPropertyChanged("SelectedVCMO");
             }
-            catch (Exception ex23)
+            catch (Exception exceptionVCMO)
             {
-                exceptionVCMO = ex23;
                 this.ContentErrors.Add(exceptionVCMO);
             }
 
@@ -268,9 +251,8 @@ namespace Wrapper.Core
                 this._selectedSpecialFeature = ParameterConverter.ConvertSpecialFeature(parseResult[ParameterName.SpecialFeature]);
                 this.NotifyPropertyChanged("SelectedSpecialFeature");
             }
-            catch (Exception ex26)
+            catch (Exception exceptionSpecialFeature)
             {
-                exceptionSpecialFeature = ex26;
                 this.ContentErrors.Add(exceptionSpecialFeature);
             }
 
@@ -299,9 +281,8 @@ namespace Wrapper.Core
                     this.NotifyPropertyChanged("Frequency");
                 }
             }
-            catch (Exception ex11)
+            catch (Exception exceptionFrequency)
             {
-                exceptionFrequency = ex11;
                 this.ContentErrors.Add(exceptionFrequency);
             }
         }

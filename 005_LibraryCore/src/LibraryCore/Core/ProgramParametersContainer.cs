@@ -49,10 +49,9 @@ namespace LibraryCore.Core
             String result = "PROGRAM(";
             for (int i = 0; i < 61; i++)
             {
-                KeyValuePair<string, string> bSizeValuePair = Parameters[i];
-                KeyValuePair<string, string> bValuePair = Parameters[i];
+                KeyValuePair<string, string> sizeValuePair = Parameters[i];
 
-                result += GetValueWithCorrectlySize(bValuePair.Value, bSizeValuePair.Key);
+                result += GetValueWithCorrectlySize(sizeValuePair.Value, sizeValuePair.Key);
 
                 result += ",";
                 if (i == 60)
