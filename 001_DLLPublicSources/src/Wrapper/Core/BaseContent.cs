@@ -467,9 +467,7 @@ namespace Wrapper.Core
         /// <returns></returns>
         public override string GeneratePartNumber()
         {
-            string result;
-
-            result = Family + "A" + base.SelectedTemperatureRange.Key + SelectedDriveType.Key;
+            string result = Family + "A" + base.SelectedTemperatureRange.Key + SelectedDriveType.Key;
 
             return result;
         }

@@ -84,9 +84,7 @@ namespace Wrapper.Core
         }
         public static Dictionary<ParameterName, string> ParsePartnumber(string partnumber)
         {
-            string pfamily;
-
-            pfamily = partnumber.Substring(0, 7);
+            string pfamily = partnumber.Substring(0, 7);
 
             if ((pfamily.Equals("SiT9365")) ||
                 (pfamily.Equals("SiT9366")) ||
