@@ -308,8 +308,7 @@ namespace LibraryCore.Core
                 {
                     _frequencyStr = value;
 
-                    var d = Convert.ToDecimal(value);
-                    Frequency = d;
+                    Frequency = Convert.ToDecimal(value);
 
                     NotifyPropertyChanged("FrequencyStr");
                 }
@@ -376,7 +375,6 @@ namespace LibraryCore.Core
                     default: break;
                 }
 
-                int i = 0;
                 try
                 {
                     if (FrequencyValidation(value))
@@ -404,7 +402,7 @@ namespace LibraryCore.Core
                 }
                 catch (Exception)
                 {
-                    _frequency = i;
+                    _frequency = 0;
                     _frequencyStr = _frequency.ToString("G", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
                     NotifyPropertyChanged("Frequency");
                     throw;
@@ -1044,7 +1042,7 @@ namespace LibraryCore.Core
 
 
 
-        protected virtual string GenerateFpPartnumber() { string result = string.Empty; return result; }
+        protected virtual string GenerateFpPartnumber() { return string.Empty; }
 
 
 
