@@ -104,6 +104,16 @@ namespace Tests
             Assert.Equal("[Version]", File.ReadAllText(Path.Combine(folder, "driver.inf")));
             Assert.Equal("catalog", File.ReadAllText(Path.Combine(folder, "driver.cat")));
             Assert.Equal("system file", File.ReadAllText(Path.Combine(folder, "amd64", "driver.sys")));
+
+            using (ZipFile zip = new ZipFile())
+            {
+                zip.AddEntry("driver.inf", "[Version] 2");
+                zip.Save(Path.Combine(folder, "DriverContents.zip"));
+            }
+
+            Run(folder, "PrepareDriverContents.exe", "AMD64");
+
+            Assert.Equal("[Version] 2", File.ReadAllText(Path.Combine(folder, "driver.inf")));
         }
     }
 }

@@ -12,7 +12,7 @@ namespace PrepareDriverContents
 
             using (ZipFile zip = ZipFile.Read(archiveName))
             {
-                zip.ExtractAll(Path.GetDirectoryName(Application.ExecutablePath));
+                zip.ExtractAll(Path.GetDirectoryName(Application.ExecutablePath), ExtractExistingFileAction.OverwriteSilently);
             }
         }
 
