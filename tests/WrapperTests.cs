@@ -70,8 +70,30 @@ namespace Tests
             Assert.Equal(partNumber, content.Generate());
             Assert.Equal(partNumber, content.PartnumberPreview);
 
+            var changed = new System.Collections.Generic.List<string>();
+            ((System.ComponentModel.INotifyPropertyChanged)content).PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
             content.Clear();
             Assert.Equal("", content.PartnumberPreview);
+            Assert.Contains("InternalErrors", changed);
+        }
+
+        [Fact]
+        public void Parse_ReadsTheFrequencyUnderACultureWithADecimalComma()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                IBehaviour content = DBHelper.CreateContent("SiT3373AI-1C1-33EM245.760000");
+
+                Assert.Equal(245.76M, content.Frequency);
+                Assert.True(content.ValidateContent());
+                Assert.Equal("SiT3373AI-1C1-33EM245.760000", content.Generate());
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

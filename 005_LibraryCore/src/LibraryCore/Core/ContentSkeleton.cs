@@ -264,7 +264,7 @@ namespace LibraryCore.Core
             NotifyPropertyChanged("LastError");
 
             _internalErrors = new List<string>();
-            NotifyPropertyChanged("LastError");
+            NotifyPropertyChanged("InternalErrors");
 
 
             _contentErrors = new List<Exception>();
@@ -308,7 +308,7 @@ namespace LibraryCore.Core
                 {
                     _frequencyStr = value;
 
-                    Frequency = Convert.ToDecimal(value);
+                    Frequency = Convert.ToDecimal(value, System.Globalization.CultureInfo.GetCultureInfo("en-US"));
 
                     NotifyPropertyChanged("FrequencyStr");
                 }
@@ -389,7 +389,7 @@ namespace LibraryCore.Core
                     }
 
                     _frequency = value;
-                    var freqStrToDecimal = Convert.ToDecimal(FrequencyStr);
+                    var freqStrToDecimal = Convert.ToDecimal(FrequencyStr, System.Globalization.CultureInfo.GetCultureInfo("en-US"));
 
                     if (_frequency != freqStrToDecimal)
                     {
@@ -1062,7 +1062,7 @@ namespace LibraryCore.Core
 
                 for (int i = 0; i < values.Length; ++i)
                 {
-                    value = Convert.ToDecimal(values[i]);
+                    value = Convert.ToDecimal(values[i], System.Globalization.CultureInfo.GetCultureInfo("en-US"));
                     if (value == Frequency)
                         return true;
                 }
